@@ -8,6 +8,7 @@ using Cyvanix.AppSteroid.Util;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using Thread = System.Threading.Thread;
 
 namespace Cyvanix.AppSteroid {
 

@@ -6,6 +6,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Threading;
+using Thread = System.Threading.Thread;
 using System.Collections;
 using System.Collections.Generic;
 using Cyvanix.AppSteroid;

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine.Networking;
 using System.Text.RegularExpressions;
+using Match = System.Text.RegularExpressions.Match;
 
 namespace Cyvanix.AppSteroid {
 	public class FASUtility : MonoBehaviour {

@@ -79,6 +79,9 @@ public class AdManager : MonoBehaviour {
   private TJPlacement tapjoyDirectPlay;     //!< Tapjoyの動画広告
   private bool tapjoyDirectPlayReady = false; //!< Tapjoyの動画広告の準備完了フラグ
   private bool tapjoyVideoComplete = false;   //!< Tapjoyの動画広告の完走フラグ
+  private string TAPJOY_OFFERWALL_NAME = "OfferWall"; //!< Tapjoyのオファーウォールのplacement
+  private Action<int> tapjoyRewardCallBack;   //!< Tapjoyのポイントを受け取る処理
+  private int tapjoyRewardPoint = 0;          //!< 消費中のTapjoyのポイント
 
   public string UNITY_ADS_ID;                 //!< Unity Adsのゲームid
   public bool UNITY_ADS_TEST;                 //!< Unity Adsのテストフラグ
@@ -266,7 +269,7 @@ public class AdManager : MonoBehaviour {
   //! バナー広告(共通表示)
   /// \param _pos 下、真ん中,上
   /// \param _show 表示するか
-  public void ShowBanner(BANNER_POS _pos, bool _show) {
+  public void ShowBanner(BANNER_POS _pos, bool _show = true) {
     if (!IsAdActive()) { return; }
     ShowImBanner(_pos, _show);
   }
@@ -284,7 +287,7 @@ public class AdManager : MonoBehaviour {
 
   //! 無限広告(共通表示0:記事デー，1:)
   /// \param _no 0,1 0:記事デー，1:
-  public void ShowFullScreen(int _no) {
+  public void ShowFullScreen(int _no = 0) {
     if (!IsAdActive()) { return; }
     // Same gate as ShowInterstitial: the text pop-up takes the first request.
     if (!isShowTextPopUp) {ShowiMobileTextPopUp();}
@@ -781,6 +784,19 @@ public class AdManager : MonoBehaviour {
     tapjoyDirectPlay.ShowContent ();
   }
 
+  //! Tapjoyで貯まったポイントを全て消費して、消費できた分を_callBackに渡す
+  public void GetRewardPoint(Action<int> _callBack) {
+    if (!IsAdActive() || !tapjoyConnected) { return; }
+    tapjoyRewardCallBack = _callBack;
+    Tapjoy.GetCurrencyBalance();
+  }
+
+  //! Tapjoyのオファーウォールを表示する(準備ができたら表示)
+  public void ShowTapjoyOfferWall() {
+    if (!IsAdActive() || !tapjoyConnected) { return; }
+    TJPlacement.CreatePlacement(TAPJOY_OFFERWALL_NAME).RequestContent();
+  }
+
   //!< Void delegate that takes no arguments
   /// tapjoy接続成功
   public void HandleConnectSuccess() {
@@ -877,6 +893,7 @@ public class AdManager : MonoBehaviour {
   /// \param placement placement
   public void HandlePlacementContentReady(TJPlacement placement) {
     Debug.Log("C#: HandlePlacementContentReady");
+    if (placement.GetName() == TAPJOY_OFFERWALL_NAME) { placement.ShowContent(); return; }
     if (placement.IsContentAvailable() == true) {
       tapjoyDirectPlayReady = true;
     }
@@ -895,6 +912,7 @@ public class AdManager : MonoBehaviour {
   /// \param placement placement
   public void HandlePlacementContentDismiss(TJPlacement placement){
     Debug.Log("C#: HandlePlacementContentDismiss");
+    if (placement.GetName() != TAPJOY_PLACEMENT_NAME) { return; }
 
     // コンテンツ表示部分が閉じた時に実行
     // 表示の準備フラグを解除
@@ -946,9 +964,14 @@ public class AdManager : MonoBehaviour {
 
   public void HandleAwardCurrencyResponse(string currencyName, int balance) {}
   public void HandleAwardCurrencyResponseFailure(string error) {}
-  public void HandleGetCurrencyBalanceResponse(string currencyName, int balance) {}
+  public void HandleGetCurrencyBalanceResponse(string currencyName, int balance) {
+    if (balance > 0) { tapjoyRewardPoint = balance; Tapjoy.SpendCurrency(balance); }
+  }
   public void HandleGetCurrencyBalanceResponseFailure(string error) {}
-  public void HandleSpendCurrencyResponse(string currencyName, int balance) {}
+  public void HandleSpendCurrencyResponse(string currencyName, int balance) {
+    if (tapjoyRewardCallBack != null && tapjoyRewardPoint > 0) { tapjoyRewardCallBack(tapjoyRewardPoint); }
+    tapjoyRewardPoint = 0;
+  }
   public void HandleSpendCurrencyResponseFailure(string error) {}
   public void HandleEarnedCurrency(string currencyName, int amount) {}
 

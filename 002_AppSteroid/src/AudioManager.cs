@@ -313,7 +313,7 @@ public class AudioManager : SingletonCustom<AudioManager> {
 	/// Stops an area track, either at once or by fading it from its current volume to 0 over 1
 	/// second. An index with no child object is ignored.
 	/// </summary>
-	public void AreaBgmStop(int _areaNo, bool _fade) {
+	public void AreaBgmStop(int _areaNo, bool _fade = false) {
 
 		if (mBgmObjs[_areaNo]) {
 			if (!_fade) {

@@ -5,7 +5,7 @@ public class AutoDestroyMaterials : MonoBehaviour
     /// <summary>
     /// Not serialized, so every instance starts as root unless code sets it.
     /// </summary>
-    [NonSerializedAttribute]
+    [System.NonSerializedAttribute]
     public bool IsRoot = true;
 
     void Start()

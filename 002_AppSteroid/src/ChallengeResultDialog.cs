@@ -313,7 +313,7 @@ public class ChallengeResultDialog : MonoBehaviourExtension {
 				
 				// The retry button calls ClickSendRanking again, so the date check and the
 				// progress dialog run again for each resend.
-				if (_data.result == NiftyNetwork.RESULT.CANCELED) {
+				if (_data.result == NiftyNetwork.RESULT.FALSE) {
 					
 					SingletonCustom<DM>.Instance.OpenDialog (
 						DM.PARAM_LIST.DIALOG_TEXT,
@@ -616,7 +616,7 @@ public class ChallengeResultDialog : MonoBehaviourExtension {
 				// 通信ダイアログの非表示
 				accessDialog.Hide ();
 				
-				if (_data.result == NiftyNetwork.RESULT.CANCELED) {
+				if (_data.result == NiftyNetwork.RESULT.FALSE) {
 					
 					SingletonCustom<DM>.Instance.OpenDialog(
 							DM.PARAM_LIST.DIALOG_TEXT,

@@ -85,7 +85,8 @@ public class CourseEditData
         GLUE_STICK,		//のり
         SCISSOR,		//はさみ
         DESKPAD,			//デスクパッド
-        TAPE
+        TAPE,
+        BLOCK, CARPET, BOOK	// EditPartsDrawerの配置判定だけが参照する種類 (パーツなし、ScalingHeightの範囲外)
 	}
 
 	/// <summary>

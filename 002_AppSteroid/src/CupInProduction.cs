@@ -61,7 +61,7 @@ public class CupInProduction : MonoBehaviour
 		
 		// Caddie reactions and achievement counts run only in casual one-on-one, or over the
 		// network for player 0 alone, so the other player's cup-ins are not counted.
-		if ( GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.ONE_ON_ONE_CASUAL
+		if ( GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.SINGLE
 		     || (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.NETWORK_PLAY && _playerNo == 0)
 		   )
 		{

@@ -230,7 +230,7 @@ public class EditPlayResultDialog : MonoBehaviourExtension
 
 				// On FAILED or NOT_FOUND the result panel stays open, so the player can press
 				// again and resend.
-				if ( _data.result == NiftyNetwork.RESULT.FAILED || _data.result == NiftyNetwork.RESULT.NOT_FOUND )
+				if ( _data.result == NiftyNetwork.RESULT.FALSE || _data.result == NiftyNetwork.RESULT.NOT_FOUND )
 				{
 					// ダイアログ表示
 					SingletonCustom<DM>.Instance.OpenDialog( DM.PARAM_LIST.DIALOG_TEXT , "通信に失敗しました" ,
@@ -302,7 +302,7 @@ public class EditPlayResultDialog : MonoBehaviourExtension
 			{
 				accessDialog.Hide();
 
-				if ( _data.result == NiftyNetwork.RESULT.FAILED || _data.result == NiftyNetwork.RESULT.NOT_FOUND )
+				if ( _data.result == NiftyNetwork.RESULT.FALSE || _data.result == NiftyNetwork.RESULT.NOT_FOUND )
 				{	
 					// ダイアログ表示
 					SingletonCustom<DM>.Instance.OpenDialog( DM.PARAM_LIST.DIALOG_TEXT , "通信に失敗しました" ,

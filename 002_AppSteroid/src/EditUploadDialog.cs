@@ -369,7 +369,7 @@ public class EditUploadDialog : MonoBehaviourExtension
 		SingletonCustom<NiftyNetwork>.Instance.CallSendStageData( current_edit_idx , textInputName.text , uploadData , (_data) =>
 		{
 			//コースアップロードに失敗した場合弾く
-			if ( _data.result == NiftyNetwork.RESULT.FAILED )
+			if ( _data.result == NiftyNetwork.RESULT.FALSE )
 			{
 				// 通信中ダイアログ閉じる
 				accessDialog.Hide();
@@ -413,7 +413,7 @@ public class EditUploadDialog : MonoBehaviourExtension
 				accessDialog.Hide();
 
 				//コースアップロードに失敗した場合弾く
-				if ( _ret_data.result == NiftyNetwork.RESULT.FAILED )
+				if ( _ret_data.result == NiftyNetwork.RESULT.FALSE )
 				{
 					// 通信中ダイアログ閉じる
 					accessDialog.Hide();

@@ -84,7 +84,7 @@ public class GachaDialog : MonoBehaviour {
 	
     //ぺん召喚
 	public void PopPen(GameObject obj , int _index , GameSaveData.CLUB_COLOR_TYPE _color) {
-		if ( _color == GameSaveData.CLUB_COLOR_TYPE.NORMAL ) {
+		if ( _color == GameSaveData.CLUB_COLOR_TYPE.COLOR_0 ) {
 			colorMark.SetActive( false);
 		}
 		else {

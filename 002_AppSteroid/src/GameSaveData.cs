@@ -1098,6 +1098,20 @@ public class GameSaveData : MonoBehaviour
 		return false;
 	}
 
+	/// <summary>エリアの自己記録(各ホールの記録とパーの差の合計)を返す</summary>
+	/// <returns>全ホールプレイ済みでなければNOT_PLAY_SCORE</returns>
+	public static int GetAreaRecordScore( int _areaNo )
+	{
+		if( !IsPlayAreaAllHole( _areaNo ) ) {
+			return NOT_PLAY_SCORE;
+		}
+		int score = 0;
+		for( int i = 0; i < GameDataParams.MAX_HOLE_NUM; i ++ ) {
+			score += GetRecordScore( _areaNo, i ) - GameDataParams.GetHoleParNum( _areaNo, i );
+		}
+		return score;
+	}
+
 	/// <summary>プレイ終了時の結果画面用自己記録を保持する</summary>
 	/// <param name="_areaNo">エリア番号</param>
 	/// <param name="_startHoleNo">スタートHOLE番号</param>

@@ -112,7 +112,7 @@ public class ImpactGauge : StateBaseClass {
 			iTween.PARAM_LIST.EASE_TYPE,	iTween.EaseType.linear ));
 	}
 
-	public void StopMoveBar( bool _shotFlg ) {
+	public void StopMoveBar( bool _shotFlg = false ) {
 		// バーを停止
 		iTween.Stop( impactBar.gameObject );
         if( _shotFlg ) {

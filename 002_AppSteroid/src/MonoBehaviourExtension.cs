@@ -18,4 +18,10 @@ public class MonoBehaviourExtension : MonoBehaviour
 		yield return new WaitForSeconds(_wait);
 		_act();
 	}
+
+	// このオブジェクトのレイヤーが最前面か
+	public bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
 }

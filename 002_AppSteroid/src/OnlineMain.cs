@@ -616,7 +616,7 @@ public class OnlineMain : MonoBehaviour
 		//ニフティクラウド通信
 		SingletonCustom<NiftyNetwork>.Instance.CallLogin (delegate(NiftyNetwork.ReturnData _data) {
 
-			if (_data.result == NiftyNetwork.RESULT.FAILED) {
+			if (_data.result == NiftyNetwork.RESULT.FALSE) {
 
 				sceneOnline.accessDialog.Hide ();
 
@@ -782,7 +782,7 @@ public class OnlineMain : MonoBehaviour
 		SingletonCustom<NiftyNetwork>.Instance.CallFindRival (delegate(NiftyNetwork.ReturnData _data) {
 
 			//見つからない時
-			if( _data.result == NiftyNetwork.RESULT.FAILED )
+			if( _data.result == NiftyNetwork.RESULT.FALSE )
 			{
 				sceneOnline.accessDialog.Hide ();
 				

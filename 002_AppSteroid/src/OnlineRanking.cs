@@ -114,7 +114,7 @@ public class OnlineRanking : MonoBehaviour {
 		//日替わりランキング取得
 		SingletonCustom<NiftyNetwork>.Instance.CallGetDailyRanking ( toDayFlg, ( NiftyNetwork.ReturnData _data ) => {
 			//ネットワーク通信に失敗していれば次に進まない
-			if ( _data.result == NiftyNetwork.RESULT.NG )
+			if ( _data.result == NiftyNetwork.RESULT.FALSE )
 			{
 				sceneOnline.accessDialog.Hide ();
 				sceneOnline.accessFailedDialog.Show ( OnlineAccessFailedDialog.FAILED_TYPE.NONE );
@@ -123,7 +123,7 @@ public class OnlineRanking : MonoBehaviour {
 			SingletonCustom<NiftyNetwork>.Instance.CallGetDailyRanking ( toDayFlg, ( NiftyNetwork.ReturnData _dailyRankData ) => {
 				sceneOnline.accessDialog.Hide ();
 				//ネットワーク通信に失敗していれば次に進まない
-				if ( _dailyRankData.result == NiftyNetwork.RESULT.NG )
+				if ( _dailyRankData.result == NiftyNetwork.RESULT.FALSE )
 				{
 					sceneOnline.accessDialog.Hide ();
 					sceneOnline.accessFailedDialog.Show ( OnlineAccessFailedDialog.FAILED_TYPE.NONE );
@@ -159,7 +159,7 @@ public class OnlineRanking : MonoBehaviour {
 		SingletonCustom<NiftyNetwork>.Instance.CallGetProfileRanking ( ( NiftyNetwork.ReturnData _data ) => {
 			sceneOnline.accessDialog.Hide ();
 			//ネットワーク通信に失敗していれば次に進まない
-			if ( _data.result == NiftyNetwork.RESULT.NG )
+			if ( _data.result == NiftyNetwork.RESULT.FALSE )
 			{
 				sceneOnline.accessDialog.Hide ();
 				sceneOnline.accessFailedDialog.Show ( OnlineAccessFailedDialog.FAILED_TYPE.NONE );

@@ -83,24 +83,24 @@ public class OnlineRankingUser : MonoBehaviour {
 		// Gender, subject, club and address each fall back to the first enum entry when the index
 		// is past the end of its list.
 		if (OnlineUserData.GenderList.Length <= user.gender) {
-			user.gender = (int)OnlineUserData.GENDER_LIST.BOY;
+			user.gender = 0;
 		}
 		textGender.text = OnlineUserData.GenderList [user.gender];
 
 		textAge.text = user.age.ToString () + "才";
 
 		if (OnlineUserData.SubjectList.Length <= user.subject) {
-			user.subject = (int)OnlineUserData.SUBJECT_LIST.JAPANESE;
+			user.subject = 0;
 		}
 		textSubject.text = OnlineUserData.SubjectList [user.subject];
 
 		if (OnlineUserData.ClubList.Length <= user.club) {
-			user.club = (int)OnlineUserData.CLUB_LIST.BASE_BALL;
+			user.club = 0;
 		}
 		textClub.text = OnlineUserData.ClubList [user.club];
 
 		if (OnlineUserData.AddressList.Length <= user.address) {
-			user.address = (int)OnlineUserData.ADDRESS_LIST.HOKKAIDO;
+			user.address = 0;
 		}
 		textAddress.text = OnlineUserData.AddressList [user.address];
 

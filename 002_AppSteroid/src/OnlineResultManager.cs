@@ -85,7 +85,7 @@ public class OnlineResultManager : MonoBehaviour {
         {
             resultSprite.SetSprite("text_draw");
 			// The result is written to prefs so the next scene can read it.
-			PlayerPrefs.SetInt ("DEFINE_BATTLE_RESULT", (int)SceneManager.BATTLE_RESULT_TYPE.DRAW);
+			PlayerPrefs.SetInt ("DEFINE_BATTLE_RESULT", (int)NiftyNetwork.BATTLE_RESULT.DRAW);
 			PlayDrawProduction ();
 			// The second argument picks both the effect prefab and the sound: 0 is win, 1 is lose,
 			// 2 is draw. resultEffect needs at least three entries.
@@ -99,7 +99,7 @@ public class OnlineResultManager : MonoBehaviour {
         else if (score[0] > score[1])
         {
             resultSprite.SetSprite("text_win");
-			PlayerPrefs.SetInt ("DEFINE_BATTLE_RESULT", (int)SceneManager.BATTLE_RESULT_TYPE.WIN);
+			PlayerPrefs.SetInt ("DEFINE_BATTLE_RESULT", (int)NiftyNetwork.BATTLE_RESULT.WIN);
 			PlayWinProduction ();
 			StartCoroutine(PlayResultEffect (1, 0));
             backWinEffect.gameObject.SetActive(true);
@@ -111,7 +111,7 @@ public class OnlineResultManager : MonoBehaviour {
         else
         {
             resultSprite.SetSprite("text_lose");
-			PlayerPrefs.SetInt ("DEFINE_BATTLE_RESULT", (int)SceneManager.BATTLE_RESULT_TYPE.LOSE);
+			PlayerPrefs.SetInt ("DEFINE_BATTLE_RESULT", (int)NiftyNetwork.BATTLE_RESULT.LOSE);
 			PlayLoseProduction ();
 			StartCoroutine(PlayResultEffect (1, 1));
             backEffect.gameObject.SetActive(true);

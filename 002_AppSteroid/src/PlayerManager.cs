@@ -456,7 +456,7 @@ public class PlayerManager : SingletonCustom<PlayerManager>
                     }
 
                     // Achievements count in single play, and in network play only for player 0.
-                    if (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.SIGLE_PLAY || (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.NETWORK_PLAY && nowTurnNo == 0))
+                    if (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.SINGLE || (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.NETWORK_PLAY && nowTurnNo == 0))
                     {
                         OnlineUserData.PlusAchieveInt(OnlineUserData.ACHIEVE_TYPE.WATER_HAZARD, 1);     // プレイヤー0の場合だけカウントを増やす
                         Debug.Log("ウォーターハザード");
@@ -476,7 +476,7 @@ public class PlayerManager : SingletonCustom<PlayerManager>
                             break;
                         case GameDataParams.StopPlaceType.BUNKER: //バンカー
 
-                            if (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.SIGLE_PLAY || (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.NETWORK_PLAY && nowTurnNo == 0))
+                            if (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.SINGLE || (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.NETWORK_PLAY && nowTurnNo == 0))
                             {
                                 OnlineUserData.PlusAchieveInt(OnlineUserData.ACHIEVE_TYPE.BUNKER, 1);     // プレイヤー0の場合だけカウントを増やす
                                 Debug.Log("バンカー");

@@ -147,7 +147,7 @@ public partial class Scene_AreaSelect : MonoBehaviour {
                 selectAreaFrame.SetLocalPosition(x: 0, y: 0, z: -1);
                 selectAreaFrame.transform.localScale = Vector3.one;
             }
-            GameSaveData.SetSelectAreaNo(0, Save: true);
+            GameSaveData.SetSelectAreaNo(0, _save: true);
             scrollManager.SetPosX(-200f);
         }
 
@@ -415,7 +415,7 @@ public partial class Scene_AreaSelect : MonoBehaviour {
         if (selectButton[selectAreaNum].IsUnlock())
         {
             // The area is saved before leaving; its AREA_PLAYED key is set so the New badge stops.
-            GameSaveData.SetSelectAreaNo(selectAreaNum, Save: true);
+            GameSaveData.SetSelectAreaNo(selectAreaNum, _save: true);
 
             areaPreview.StopAreaPreview();
 

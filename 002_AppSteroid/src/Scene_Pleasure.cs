@@ -168,7 +168,7 @@ public partial class Scene_Pleasure : StateBaseClass
         accessFlg = false;
         SingletonCustom<Pleasure_GUIManager>.Instance.HideAccessDialog();
 
-        if (_data.result == NiftyNetwork.Result.FAILED)
+        if (_data.result == NiftyNetwork.RESULT.FALSE)
         {
             //ダイアログの表示を被らないようにするためにここに描く
             SingletonCustom<DM>.Instance.OpenDialog(

@@ -79,7 +79,7 @@ public class tk2dSpriteController : MonoBehaviour
 	}
 	
 	// サイズの調整
-	public void SetScale (float scale) {
+	public void SetScale (float scale = 1.0f) {
 		Vector3 calcScale = Sprite.scale;
 		// Sets X and Y to the same value and keeps Z.
 		calcScale.x = calcScale.y = scale;

@@ -1,0 +1,8 @@
+using System;
+
+namespace Cyvanix.AppSteroid.Models
+{
+	public class GameContext
+	{
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 左右
+/// </summary>
+public enum LEFT_RIGHT
+{
+	LEFT,
+	RIGHT,
+}

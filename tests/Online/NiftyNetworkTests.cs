@@ -1,0 +1,187 @@
+// The online jobs through NiftyNetwork's own Call* methods against the NCMB stand-in.
+using System;
+using System.Collections.Generic;
+using NCMB;
+using UnityEngine;
+using Xunit;
+using RESULT = NiftyNetwork.RESULT;
+
+namespace Tests.Online
+{
+	public class NiftyNetworkTests : OnlineNet
+	{
+		[Fact]
+		public void SignUpThenLoginOnRestart()
+		{
+			NiftyNetwork a = SignedUp("Aki", 12);
+			string id = a.GetUserId();
+			Assert.False(string.IsNullOrEmpty(id));
+
+			NiftyNetwork restarted = Device(false);			// same install, prefs kept
+			Assert.Equal(RESULT.SUCCESS, Call(cb => restarted.CallLogin(cb)).result);
+			Assert.Equal(id, restarted.myData.userId);
+			Assert.Equal("Aki", restarted.myData.userName);
+			Assert.Equal(12, restarted.myData.address);
+		}
+
+		[Fact]
+		public void UpdateProfileIsSavedAndRestartsTheEditWait()
+		{
+			NiftyNetwork a = SignedUp("Aki");
+			a.myData.userName = "Ren";
+			a.myData.club = 7;
+			Assert.Equal(RESULT.SUCCESS, Call(cb => a.CallUpdateUserData(true, cb)).result);
+			Assert.Equal(a.GetClock().AddHours(-9).AddDays(7).Date, a.myData.editableTime.Date);
+
+			NiftyNetwork restarted = Device(false);
+			Call(cb => restarted.CallLogin(cb));
+			Assert.Equal("Ren", restarted.myData.userName);
+			Assert.Equal(7, restarted.myData.club);
+		}
+
+		[Fact]
+		public void FindRivalAndReportWinLoseDraw()
+		{
+			NiftyNetwork b = SignedUp("Bo");
+			NiftyNetwork a = SignedUp("Aki");
+			Assert.Equal(RESULT.SUCCESS, Call(cb => a.CallFindRival(cb)).result);
+			Assert.Equal(b.GetUserId(), a.rivalData.userId);		// never oneself
+
+			foreach (NiftyNetwork.BATTLE_RESULT r in new[] { NiftyNetwork.BATTLE_RESULT.WIN, NiftyNetwork.BATTLE_RESULT.LOSE, NiftyNetwork.BATTLE_RESULT.DRAW }) {
+				Assert.Equal(RESULT.SUCCESS, Call(cb => a.CallBattleResult(r, cb)).result);
+			}
+			Assert.Equal((1, 1, 1, 4), (a.myData.battleWin, a.myData.battleLose, a.myData.battleDraw, a.myData.battlePoint));
+			Assert.Equal((1, 1, 1, 4, 3), (a.rivalData.battleWin, a.rivalData.battleLose, a.rivalData.battleDraw, a.rivalData.battlePoint, a.rivalData.battleChallenged));
+
+			// the rival's own copy, loaded later, sees the same counts
+			Call(cb => b.CallLogin(cb));
+			Assert.Equal((1, 1, 1), (b.myData.battleWin, b.myData.battleLose, b.myData.battleDraw));
+			// a rival already fought today is not offered again
+			Assert.Equal(RESULT.FALSE, Call(cb => a.CallFindRival(cb)).result);
+		}
+
+		[Fact]
+		public void ProfileAndDailyRankingsCountTheWinners()
+		{
+			SignedUp("Bo", 3);
+			NiftyNetwork a = SignedUp("Aki", 12);
+			Call(cb => a.CallFindRival(cb));
+			Call(cb => a.CallBattleResult(NiftyNetwork.BATTLE_RESULT.WIN, cb));
+
+			NiftyNetwork.ReturnData profile = Call(cb => a.CallGetProfileRanking(cb));
+			Assert.Equal((12, 3), (profile.profileRanking.addressRankArray[0].index, profile.profileRanking.addressRankArray[0].count));
+			Assert.Equal(3, profile.profileRanking.addressRankAll);		// only the winner counts
+
+			NiftyNetwork.UserData[] today = Call(cb => a.CallGetDailyRanking(true, cb)).dailyRanking.rankArray;
+			Assert.Equal(new[] { a.GetUserId() }, Array.ConvertAll(today, u => u.userId));
+
+			// a player who won yesterday, as that player's client left it
+			DateTime y = a.GetClock().AddDays(-1);
+			NCMBObject row = new NCMBObject("DailyRanking");
+			row["userId"] = "old";
+			row["month"] = y.ToString("yyyy/MM");
+			for (int d = 1; d <= 31; d++) row[d + "days"] = d == y.Day ? 3 : 0;
+			Save(row);
+			NiftyNetwork.UserData[] yesterday = Call(cb => a.CallGetDailyRanking(false, cb)).dailyRanking.rankArray;
+			Assert.Equal(new[] { "old" }, Array.ConvertAll(yesterday, u => u.userId));
+		}
+
+		[Fact]
+		public void CourseUploadSearchChooseFavouriteAndResult()
+		{
+			NiftyNetwork maker = SignedUp("Aki");
+			Assert.Equal(RESULT.SUCCESS, Call(cb => maker.CallSendStageData(0, "Hill", "DATA", cb)).result);
+			string id = maker.stageIdList[0];
+
+			NiftyNetwork p = SignedUp("Bo");
+			Assert.Equal(RESULT.NOT_FOUND, Call(cb => maker.CallFindStageData(NiftyNetwork.FIND_MODE.NEW, cb)).result);	// not one's own
+			foreach (var mode in new[] { NiftyNetwork.FIND_MODE.RANDOM, NiftyNetwork.FIND_MODE.RECOMMEND, NiftyNetwork.FIND_MODE.HARD, NiftyNetwork.FIND_MODE.NEW }) {
+				Assert.Equal(RESULT.SUCCESS, Call(cb => p.CallFindStageData(mode, cb)).result);
+				Assert.Equal(id, p.findStageData.stageId);
+			}
+			Assert.Equal(RESULT.NOT_FOUND, Call(cb => p.CallFindStageData(NiftyNetwork.FIND_MODE.EASY, cb)).result);	// no clears yet
+			Assert.Equal(RESULT.NOT_FOUND, Call(cb => p.CallFindStageData(NiftyNetwork.FIND_MODE.FAVORITE, cb)).result);
+
+			Assert.Equal(RESULT.SUCCESS, Call(cb => p.CallChooseStageData(id, cb)).result);
+			Assert.Equal(("Hill", "DATA"), (p.findStageData.stageName, p.findStageData.stageData));
+			Assert.Equal(RESULT.SUCCESS, Call(cb => p.CallResultStage(true, true, false, cb)).result);
+			Assert.Equal(RESULT.SUCCESS, Call(cb => p.CallFindStageData(NiftyNetwork.FIND_MODE.EASY, cb)).result);	// cleared once: rate 1
+			Assert.Equal(RESULT.SUCCESS, Call(cb => p.CallFindStageData(NiftyNetwork.FIND_MODE.FAVORITE, cb)).result);
+			NiftyNetwork.StageData fav = p.findStageDataList[0];
+			Assert.Equal((id, 1L, 1L, 1.0, 1L), (fav.stageId, fav.playNum, fav.perBreakNum, fav.perBreakRate, fav.favorite));
+
+			Assert.Equal(RESULT.SUCCESS, Call(cb => p.CallDeleteFavoriteStageData(id, cb)).result);
+			Call(cb => maker.CallGetStageData(cb));
+			Assert.Equal(("Hill", 1L, 0L), (maker.myStageData.stageList[0].stageName, maker.myStageData.stageList[0].playNum, maker.myStageData.stageList[0].favorite));
+		}
+
+		[Fact]
+		public void ChallengeStageAndRanking()
+		{
+			NiftyNetwork a = SignedUp("Aki");
+			// the operator's first challenge day and two played, hard courses to pick the next from
+			NCMBObject day = new NCMBObject("ChallengeStage2");
+			day["day"] = a.GetClock().ToString("yyyy/MM/dd");
+			day["stageId1"] = "s1"; day["stageData1"] = "D1"; day["stageId2"] = "s2"; day["stageData2"] = "D2";
+			Save(day);
+			for (int i = 0; i < 2; i++) {
+				NCMBObject s = new NCMBObject("StageList");
+				s["gimmick"] = 1; s["perBreakRate"] = 0.2; s["playNum"] = 5; s["stageData"] = "C" + i;
+				s["geoPoint"] = new NCMBGeoPoint { Latitude = i, Longitude = i };
+				Save(s);
+			}
+			Assert.Equal(RESULT.SUCCESS, Call(cb => a.CallChallengeStage(cb)).result);
+			Assert.Equal("D1", a.findStageData.stageData);
+			a.SetNextChallengeStage();
+			Assert.Equal("D2", a.findStageData.stageData);
+			Assert.Equal(2, Find(new NCMBQuery<NCMBObject>("ChallengeStage2")).Count);	// the next day was made
+
+			int[] strokes = { 12, 10, 12 };
+			foreach (int stroke in strokes) {
+				NiftyNetwork n = Device();
+				Call(cb => n.CallTime(cb));
+				Assert.Equal(RESULT.SUCCESS, Call(cb => n.CallSendChallengeRanking("P" + stroke, 1, stroke, 0, 0, cb)).result);
+			}
+			NiftyNetwork.ChallengeUserData[] rank = Call(cb => a.CallGetChallengeRanking(true, cb)).challengeRanking.rankArray;
+			Assert.Equal(new[] { 10, 12, 12 }, Array.ConvertAll(rank, r => r.stroke));
+			Assert.Equal(new[] { 1, 2, 2 }, Array.ConvertAll(rank, r => r.num));	// ties share a place
+			Assert.Empty(Call(cb => a.CallGetChallengeRanking(false, cb)).challengeRanking.rankArray);
+		}
+
+		[Fact]
+		public void TakeOverMovesTheAccountAndRenewsTheId()
+		{
+			NiftyNetwork a = SignedUp("Aki");
+			string takeOverId = PlayerPrefs.GetString(NiftyNetwork.DEFINE_TAKEOVER_ID);
+
+			NiftyNetwork phone = Device();
+			Assert.Equal(RESULT.SUCCESS, Call(cb => phone.CallTakeOver(takeOverId, cb)).result);
+			Assert.Equal(a.GetUserId(), phone.GetUserId());
+			Assert.Equal("Aki", phone.myData.userName);
+			Assert.Equal(RESULT.NOT_FOUND, Call(cb => Device().CallTakeOver(takeOverId, cb)).result);	// used once
+		}
+
+		[Fact]
+		public void ErrorPaths()
+		{
+			NiftyNetwork a = SignedUp("Aki");
+			// nobody else to fight
+			Assert.Equal(RESULT.FALSE, Call(cb => a.CallFindRival(cb)).result);
+
+			// a failed save reports FALSE and changes nothing
+			SignedUp("Bo");
+			Call(cb => a.CallFindRival(cb));
+			NCMBStore.FailNext(1);
+			Assert.Equal(RESULT.FALSE, Call(cb => a.CallBattleResult(NiftyNetwork.BATTLE_RESULT.WIN, cb)).result);
+			Assert.Equal(0, a.myData.battleWin);
+			Assert.Empty(Find(new NCMBQuery<NCMBObject>("DailyRanking")));
+
+			// the server asks for a newer app, or is stopped
+			SetServer(2, 0);
+			NiftyNetwork.ReturnData old = Call(cb => a.CallLogin(cb));
+			Assert.Equal((RESULT.OLD_VERSION, NiftyNetwork.SERVER_STATUS.OLD), (old.result, old.serverData.status));
+			SetServer(1, (int)NiftyNetwork.SERVER_STATUS.STOP);
+			Assert.Equal(RESULT.SERVER_STOP, Call(cb => a.CallTime(cb)).result);
+		}
+	}
+}

@@ -1,0 +1,87 @@
+// Shared set-up for the SDK tests: an empty scene and a fresh device (no FAS instance, no
+// stored users, token or caches), the SDK server stand-in (started once), FASConfig's
+// provisioning endpoint pointed at it, and Call helpers that tick the player loop until the
+// SDK calls back.
+using System;
+using System.Reflection;
+using Cyvanix.AppSteroid;
+using Cyvanix.AppSteroid.Models;
+using Cyvanix.AppSteroid.Services;
+using SdkServer;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Sdk
+{
+	public abstract class SdkNet
+	{
+		protected static string Server;
+
+		protected SdkNet()
+		{
+			Fresh(null);
+		}
+
+		// endPoint: another provisioning endpoint than the server stand-in
+		protected static void Fresh(string endPoint)
+		{
+			PlayerLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			KeyValueDataStorageService.DeleteLocalDB();
+			TextCache.Clear();
+			// FAS keeps its instance and provisioning state in statics for the app's life.
+			typeof(FAS).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			typeof(FAS).GetProperty("ProvisioningIsReday").SetValue(null, false);
+			FAS.Host = string.Empty;
+			FAS.initializeError = null;
+			FAS.OfficialUser = null;
+			if (Server == null) Server = SdkServerHost.Start();
+			FASConfig.Instance.provisioningEndPoint = endPoint ?? "https://" + Server + "/";
+		}
+
+		// FAS.Init() and frames until its start-up is through: logged in, stats sent (launch
+		// count 1 on the device's first start) and the official user loaded.
+		protected static void Started()
+		{
+			FAS.Init();
+			Assert.True(RunUntil(() => FASUser.IsLoggedIn() && FAS.CurrentUser != null && FAS.CurrentUser.LaunchCount == 1 && FAS.OfficialUser != null));
+		}
+
+		// Frames a real millisecond apart, so that answers arrive within the runner's game-time timeout.
+		protected static bool RunUntil(Func<bool> done, int maxFrames = 3000)
+		{
+			for (int i = 0; i < maxFrames && !done(); i++) {
+				PlayerLoop.RunFrame();
+				System.Threading.Thread.Sleep(1);
+			}
+			return done();
+		}
+
+		protected static Error Call(Action<Action<Error>> call)
+		{
+			bool done = false;
+			Error error = null;
+			call(e => { error = e; done = true; });
+			Assert.True(RunUntil(() => done));
+			return error;
+		}
+
+		protected static (T, Error) Call<T>(Action<Action<T, Error>> call)
+		{
+			bool done = false;
+			(T, Error) result = default;
+			call((t, e) => { result = (t, e); done = true; });
+			Assert.True(RunUntil(() => done));
+			return result;
+		}
+
+		protected static (T, ListMeta, Error) CallList<T>(Action<Action<T, ListMeta, Error>> call)
+		{
+			bool done = false;
+			(T, ListMeta, Error) result = default;
+			call((t, m, e) => { result = (t, m, e); done = true; });
+			Assert.True(RunUntil(() => done));
+			return result;
+		}
+	}
+}

@@ -1,0 +1,113 @@
+// The SDK's core jobs from FAS.Init() on the player loop against the server stand-in, as the
+// game reaches them (Scene_Title's community button, the account, search, the user agreement,
+// the NG word filter), then the error paths.
+using System;
+using System.Collections.Generic;
+using Cyvanix.AppSteroid;
+using Cyvanix.AppSteroid.Models;
+using Cyvanix.AppSteroid.Util;
+using Xunit;
+
+namespace Tests.Sdk
+{
+	public class SdkTests : SdkNet
+	{
+		[Fact]
+		public void StartUpProvisionsThenSignsUpAndLogsIn()
+		{
+			Started();
+			Assert.Equal(Server, FAS.Host);
+			Assert.True(FAS.AppPreference.EnableUserNameGeneration);
+			User stored = Assert.Single(FASUser.LoadSignedUpUsers());
+			Assert.Equal(stored.Id, FAS.CurrentUser.Id);
+			Assert.StartsWith(FAS.AppPreference.DefaultUserName, FAS.CurrentUser.Name);	// generated name
+		}
+
+		[Fact]
+		public void SignUpThenLogInWithTheStoredUser()
+		{
+			Started();
+			var (user, error) = Call<User>(cb => FASUser.SignUp("Taro", cb));
+			Assert.Null(error);
+			List<User> users = FASUser.LoadSignedUpUsers();
+			User last = users[users.Count - 1];
+			Assert.Equal(2, users.Count);
+			Assert.Equal(user.Id, last.Id);
+
+			Assert.Null(Call(cb => FASUser.LogIn(last.Id, last.Token, cb)));
+			Assert.Equal("Taro", FAS.CurrentUser.Name);
+			Assert.Equal(401, Call(cb => FASUser.LogIn(last.Id, "not-the-token", true, cb)).Code);
+		}
+
+		[Fact]
+		public void AccountGetAndPatch()
+		{
+			Started();
+			var (patched, error) = Call<User>(cb => FASUser.PatchAccount("Hanako", "likes golf", null, cb));
+			Assert.Null(error);
+			Assert.Equal("Hanako", FAS.CurrentUser.Name);
+			Assert.Equal("likes golf", Call<User>(cb => FASUser.GetAccount(cb)).Item1.Description);
+			Assert.Equal("Hanako", Call<User>(cb => FASUser.GetAccountFromCache(cb)).Item1.Name);
+			Assert.Equal(422, Call<User>(cb => FASUser.PatchAccount("", "", null, cb)).Item2.Code);
+		}
+
+		[Fact]
+		public void UserSearchByName()
+		{
+			Started();
+			string name = "Golfer" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			Call<User>(cb => FASUser.SignUp(name, cb));
+			var (users, meta, error) = CallList<IList<User>>(cb => FASUser.GetUserList(name.ToLowerInvariant(), null, cb));
+			Assert.Null(error);
+			Assert.Equal(name, Assert.Single(users).Name);
+			Assert.Null(meta.NextPage);
+		}
+
+		[Fact]
+		public void UserAgreementIsAskedUntilAccepted()
+		{
+			int asked = 0;
+			Action<UserAgreementStatus> onRequired = status => asked++;
+			FASEvent.OnUserAgreementRequired += onRequired;
+			try {
+				Started();
+				Assert.Equal(1, asked);		// the new user's automatic log-in
+				Assert.False(string.IsNullOrEmpty(Call<UserAgreement>(cb => FASUtility.GetUserAgreement(cb)).Item1.Text));
+				var (status, error) = Call<UserAgreementStatus>(cb => FASUtility.AcceptUserAgreement(cb));
+				Assert.Equal(UserAgreementStatus.AgreementState.Accepted, status.State);
+				User me = FAS.CurrentUser;
+				Assert.Null(Call(cb => FASUser.LogIn(me.Id, me.Token, true, cb)));
+				Assert.Equal(1, asked);
+			} finally {
+				FASEvent.OnUserAgreementRequired -= onRequired;
+			}
+		}
+
+		[Fact]
+		public void WordFilterFindsNgWords()
+		{
+			Assert.True(WordFilter.IsNG("what a BADWORD, really"));	// a whole word of the first list
+			Assert.True(WordFilter.IsNG("xxforbiddenxx"));			// anywhere, for the second list
+			Assert.False(WordFilter.IsNG("badwords are fine"));		// the first list needs the whole word
+		}
+
+		[Fact]
+		public void ErrorPaths()
+		{
+			// before provisioning
+			Assert.Equal((int)Error.ErrorCode.NotInitialized, Call<User>(cb => FASUser.SignUp(cb)).Item2.Code);
+
+			// no user signed up on this device yet
+			FAS.Init();
+			Assert.Equal((int)Error.ErrorCode.NotSignUp, Call(cb => FASUser.RelogIn(cb)).Code);
+
+			// nothing listens at the endpoint: provisioning gets the runner's network error and retries
+			Fresh("https://127.0.0.1:9/");
+			FAS.Init();
+			Assert.True(RunUntil(() => FAS.initializeError != null));
+			Assert.Equal(-1, FAS.initializeError.Code);
+			Assert.Equal("Cannot connect to destination host", FAS.initializeError.Message);
+			Assert.False(FAS.ProvisioningIsReday);
+		}
+	}
+}
