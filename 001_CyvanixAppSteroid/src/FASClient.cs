@@ -19,6 +19,12 @@ namespace Cyvanix.AppSteroid
 		public UserService UserServece { get; protected set; }
 		public UtilityService UtilityService { get; protected set; }
 		public VideoService VideoService { get; protected set; }
+		public GroupService GroupService { get; protected set; }
+		public AppsService AppsService { get; protected set; }
+		public AdvertisementService AdvertisementService { get; protected set; }
+		public NotificationService NotificationService { get; protected set; }
+		public PlayStatsService PlayStatsService { get; protected set; }
+		public StickerService StickerService { get; protected set; }
 
 		public FASClient(FAS owner)
 		{
@@ -27,6 +33,12 @@ namespace Cyvanix.AppSteroid
 			UserServece = new UserService(this);
 			UtilityService = new UtilityService(this);
 			VideoService = new VideoService(this);
+			GroupService = new GroupService(this);
+			AppsService = new AppsService(this);
+			AdvertisementService = new AdvertisementService(this);
+			NotificationService = new NotificationService(this);
+			PlayStatsService = new PlayStatsService(this);
+			StickerService = new StickerService(this);
 		}
 
 		public MonoBehaviour GetMono()

@@ -80,8 +80,7 @@ public class AdManager : MonoBehaviour {
   private bool tapjoyDirectPlayReady = false; //!< Tapjoyの動画広告の準備完了フラグ
   private bool tapjoyVideoComplete = false;   //!< Tapjoyの動画広告の完走フラグ
   private string TAPJOY_OFFERWALL_NAME = "OfferWall"; //!< Tapjoyのオファーウォールのplacement
-  private Action<int> tapjoyRewardCallBack;   //!< Tapjoyのポイントを受け取る処理
-  private int tapjoyRewardPoint = 0;          //!< 消費中のTapjoyのポイント
+  private int tapjoyEarnedPoint = 0;          //!< Tapjoyで獲得してまだ渡していないポイント
 
   public string UNITY_ADS_ID;                 //!< Unity Adsのゲームid
   public bool UNITY_ADS_TEST;                 //!< Unity Adsのテストフラグ
@@ -784,11 +783,12 @@ public class AdManager : MonoBehaviour {
     tapjoyDirectPlay.ShowContent ();
   }
 
-  //! Tapjoyで貯まったポイントを全て消費して、消費できた分を_callBackに渡す
+  //! Tapjoyで獲得したポイントがあれば_callBackに渡す(渡した分はなくなる)
   public void GetRewardPoint(Action<int> _callBack) {
-    if (!IsAdActive() || !tapjoyConnected) { return; }
-    tapjoyRewardCallBack = _callBack;
-    Tapjoy.GetCurrencyBalance();
+    if (tapjoyEarnedPoint <= 0) { return; }
+    int point = tapjoyEarnedPoint;
+    tapjoyEarnedPoint = 0;
+    _callBack(point);
   }
 
   //! Tapjoyのオファーウォールを表示する(準備ができたら表示)
@@ -964,16 +964,11 @@ public class AdManager : MonoBehaviour {
 
   public void HandleAwardCurrencyResponse(string currencyName, int balance) {}
   public void HandleAwardCurrencyResponseFailure(string error) {}
-  public void HandleGetCurrencyBalanceResponse(string currencyName, int balance) {
-    if (balance > 0) { tapjoyRewardPoint = balance; Tapjoy.SpendCurrency(balance); }
-  }
+  public void HandleGetCurrencyBalanceResponse(string currencyName, int balance) {}
   public void HandleGetCurrencyBalanceResponseFailure(string error) {}
-  public void HandleSpendCurrencyResponse(string currencyName, int balance) {
-    if (tapjoyRewardCallBack != null && tapjoyRewardPoint > 0) { tapjoyRewardCallBack(tapjoyRewardPoint); }
-    tapjoyRewardPoint = 0;
-  }
+  public void HandleSpendCurrencyResponse(string currencyName, int balance) {}
   public void HandleSpendCurrencyResponseFailure(string error) {}
-  public void HandleEarnedCurrency(string currencyName, int amount) {}
+  public void HandleEarnedCurrency(string currencyName, int amount) { tapjoyEarnedPoint += amount; }
 
   /// tapjoy動画広告開始
   public void HandleVideoStart()

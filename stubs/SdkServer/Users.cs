@@ -48,6 +48,12 @@ namespace SdkServer
 			}
 		}
 
+		// the user with the id, null for none
+		public static UserRecord ById(string id)
+		{
+			lock (sLock) return sUsers.FirstOrDefault(u => u.Id == id);
+		}
+
 		public static void Map(RouteGroupBuilder open, RouteGroupBuilder session)
 		{
 			// sign-up: an empty name gets the app's generated one

@@ -14,7 +14,6 @@ namespace Cyvanix.AppSteroid.Models
 		public string UserId { get; protected set; }
 		public string Type { get; protected set; }
 		public string Text { get; protected set; }
-		public string ImageUrl { get; protected set; }
 		public string VideoId { get; protected set; }
 		public string StickerId { get; protected set; }
 
@@ -26,7 +25,6 @@ namespace Cyvanix.AppSteroid.Models
 				UserId = ModelJson.GetString(json, "user_id"),
 				Type = ModelJson.GetString(json, "type"),
 				Text = ModelJson.GetString(json, "text"),
-				ImageUrl = ModelJson.GetString(json, "image_url"),
 				VideoId = ModelJson.GetString(json, "video_id"),
 				StickerId = ModelJson.GetString(json, "sticker_id"),
 			};

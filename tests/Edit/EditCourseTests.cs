@@ -1,0 +1,105 @@
+// The course editor: parts edited through the operation buttons (EditButtonManager) and the par
+// dialog, the course saved in its slot and read back.
+using UnityEngine;
+using Xunit;
+using Kind = CourseEditData.Kind;
+using Idx = CourseEditData.DataIdx;
+using Obj = CourseEditData.ObjData;
+
+namespace Tests.Edit
+{
+	public class EditCourseTests
+	{
+		static EditButtonManager Buttons(Scene_EditCourse edit) { return edit.GetComponentInChildren<EditButtonManager>(); }
+
+		static void Drag(float fromX, float toX)
+		{
+			Input.SetMouse(new Vector3(fromX, 600f, 0f), true);
+			PlayerLoop.RunFrame();
+			Input.SetMouse(new Vector3(toX, 600f, 0f), true);
+			PlayerLoop.RunFrame();
+			Input.SetMouse(new Vector3(toX, 600f, 0f), false);
+			PlayerLoop.RunFrame();
+		}
+
+		[Fact]
+		public void EditedCourseIsSavedInItsSlotAndReadBack()
+		{
+			PlayerLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			EditWorld.Managers();
+			GameSaveData.SetCurrentEditIdx(6);
+			Scene_EditCourse edit = EditWorld.EditScene();
+			EditButtonManager buttons = Buttons(edit);
+
+			edit.ClickPartsButton((int)Kind.DESK);
+			buttons.ClickTypeSwitch();
+			buttons.ClickScaleUp();
+			buttons.ClickScaleUp();
+			buttons.ClickRotate();
+			Drag(400f, 340f);				// 60 px to the left: +30°
+			buttons.ClickRotate();
+			edit.ClickPartsButton((int)Kind.FLAG);
+			edit.ClickPartsButton((int)Kind.ERASER);
+			buttons.ClickDelete();
+			buttons.ClickParSettingSwitch();
+			ParSettingDialog dialog = edit.GetComponentInChildren<ParSettingDialog>();
+			dialog.ClickPlusButton();
+			dialog.ClickBackButton();
+			EditWorld.Frames(0.6f);
+			Assert.Null(edit.GetComponentInChildren<ParSettingDialog>());
+			edit.SaveEditData();
+
+			string saved = GameSaveData.GetCourseEditData(6);
+			string[] slots = saved.Split('/');
+			Assert.Equal((int)Idx.FLOOR_IDX + 1, slots.Length);
+			Assert.Equal("5", slots[(int)Idx.PAR_SETTING]);
+			string[] desk = slots[(int)Idx.OBJ_DATA_START].Split(',');
+			Assert.Equal(("0", "1", "2"), (desk[(int)Obj.KIND], desk[(int)Obj.TYPE], desk[(int)Obj.SCALE_IDX]));
+			Assert.Equal(30f, float.Parse(desk[(int)Obj.ROT_Y]), 3);
+			Assert.Equal("3", slots[(int)Idx.OBJ_DATA_START + 1].Split(',')[(int)Obj.KIND]);
+			Assert.Equal("-1", slots[(int)Idx.OBJ_DATA_START + 2].Split(',')[(int)Obj.KIND]);	// the deleted eraser
+
+			// reopening the slot places the same parts again (PlayerPrefs stay)
+			PlayerLoop.Reset();
+			EditWorld.Managers();
+			edit = EditWorld.EditScene();
+			Assert.Equal(saved, edit.CreateEditData());
+			Transform deskObj = GameObject.Find("EditObject").transform.GetChild(0);
+			Assert.Equal(1f + Scene_EditCourse.SCALING_UNIT * 2, deskObj.localScale.x, 4);
+			Assert.Equal(1f, deskObj.localScale.y);		// a desk keeps its height
+		}
+
+		[Fact]
+		public void ParAndScaleStopAtTheirBoundsAndThePinCannotBeScaled()
+		{
+			PlayerLoop.Reset();
+			PlayerPrefs.DeleteAll();
+			EditWorld.Managers();
+			Scene_EditCourse edit = EditWorld.EditScene();
+			EditButtonManager buttons = Buttons(edit);
+
+			buttons.ClickParSettingSwitch();
+			ParSettingDialog dialog = edit.GetComponentInChildren<ParSettingDialog>();
+			for (int i = 0; i < 5; i++)
+				dialog.ClickPlusButton();
+			Assert.Equal(Scene_EditCourse.PAR_SETTING_MAX, edit.ParSetting);
+			for (int i = 0; i < 5; i++)
+				dialog.ClickMinusButton();
+			Assert.Equal(Scene_EditCourse.PAR_SETTING_MIN, edit.ParSetting);
+
+			edit.ClickPartsButton((int)Kind.ERASER);
+			Transform eraser = GameObject.Find("EditObject").transform.GetChild(0);
+			for (int i = 0; i < 20; i++)
+				buttons.ClickScaleUp();
+			Assert.Equal(2f, eraser.localScale.y, 4);	// an eraser grows in height too
+			for (int i = 0; i < 30; i++)
+				buttons.ClickScaleDown();
+			Assert.Equal(0.5f, eraser.localScale.x, 4);
+
+			edit.ClickPartsButton((int)Kind.FLAG);
+			buttons.ClickScaleUp();
+			Assert.Equal(1f, GameObject.Find("EditObject").transform.GetChild(1).localScale.x);
+		}
+	}
+}
