@@ -67,6 +67,12 @@ namespace SdkServer
 			Users.Map(open, session);
 			Utility.Map(open, session);
 			Videos.Map(open, session);
+			Groups.Map(open, session);
+			Stickers.Map(open, session);
+			Apps.Map(open, session);
+			Ads.Map(open, session);
+			Notifications.Map(open, session);
+			PlayStats.Map(open, session);
 
 			app.StartAsync().GetAwaiter().GetResult();
 			string address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

@@ -1,0 +1,14 @@
+// The SDK server stand-in's notifications routes (to be filled).
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Routing;
+
+namespace SdkServer
+{
+	static class Notifications
+	{
+		public static void Map(RouteGroupBuilder open, RouteGroupBuilder session)
+		{
+		}
+	}
+}
