@@ -1098,7 +1098,7 @@ public class GameSaveData : MonoBehaviour
 		return false;
 	}
 
-	/// <summary>エリアの自己記録(各ホールの記録とパーの差の合計)を返す</summary>
+	/// <summary>エリアの自己記録(各ホールの記録の合計. 記録はパーとの差)を返す</summary>
 	/// <returns>全ホールプレイ済みでなければNOT_PLAY_SCORE</returns>
 	public static int GetAreaRecordScore( int _areaNo )
 	{
@@ -1107,7 +1107,7 @@ public class GameSaveData : MonoBehaviour
 		}
 		int score = 0;
 		for( int i = 0; i < GameDataParams.MAX_HOLE_NUM; i ++ ) {
-			score += GetRecordScore( _areaNo, i ) - GameDataParams.GetHoleParNum( _areaNo, i );
+			score += GetRecordScore( _areaNo, i );
 		}
 		return score;
 	}

@@ -77,6 +77,7 @@ public class SceneManager : SingletonCustom <SceneManager>
 		NextScene(mNextScene,LoadingManager.FADE_TYPE.OUT_IMMEDIATE);
 
 		Application.targetFrameRate = 60;
+		Cyvanix.AppSteroid.FAS.Init();
 	}
 	
 	// Update is called once per frame

@@ -146,19 +146,29 @@ public class TouchManager : SingletonCustom<TouchManager>
 	// 押した位置から最新の位置までの距離
 	public float MoveLength( int _finger = 0 )
 	{
-		return Length( MoveDir( _finger ) );
+		return Length( MoveVec( _finger ) );
 	}
 
 	// 押した位置から最新の位置へのベクトル
-	public Vector3 MoveDir( int _finger = 0 )
+	private Vector3 MoveVec( int _finger )
 	{
 		return GetTouchPos( TOUCH_TYPE.MAX, _finger ) - GetTouchPos( TOUCH_TYPE.DOWN, _finger );
+	}
+
+	/// <summary>
+	/// 押した位置から最新の位置への向き(長さ1, 動いていない時は0). The shot code sets its y to
+	/// -tan(launch angle) against this unit length; ScrollManager compares it with DirVec3's
+	/// directions.
+	/// </summary>
+	public Vector3 MoveDir( int _finger = 0 )
+	{
+		return MoveVec( _finger ).normalized;
 	}
 
 	// 押した位置からの移動量(軸ごとの絶対値)
 	public Vector2 MoveVec2Length( int _finger )
 	{
-		Vector3 dir = MoveDir( _finger );
+		Vector3 dir = MoveVec( _finger );
 		return new Vector2( Mathf.Abs( dir.x ), Mathf.Abs( dir.y ) );
 	}
 

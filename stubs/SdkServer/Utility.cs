@@ -1,5 +1,5 @@
 // The SDK server stand-in's app-wide resources: the app preference, the skin, the user
-// agreement, deleted resources, the developer's apps and page views.
+// agreement, deleted resources and page views (the developer's apps are in Apps.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +29,6 @@ namespace SdkServer
 			session.MapPut("/user_agreement/decline", (HttpContext context) => Answer(context, "declined"));
 
 			session.MapGet("/deleted_resources", (HttpContext context) => SdkServerHost.Page(context, "deleted_resources", new object[0]));
-			session.MapGet("/developer/apps", (HttpContext context) => SdkServerHost.Page(context, "apps", new object[] { new Dictionary<string, object> { { "id", "appsteroid" }, { "name", "AppSteroid" } } }));
 
 			session.MapPost("/page_views", (HttpContext context) => {
 				if (string.IsNullOrEmpty(SdkServerHost.Form(context, "path"))) return Results.StatusCode(422);

@@ -1,5 +1,6 @@
 // The SDK server stand-in's videos (the paths of the SDK's VideoService): list and search, the
-// account's videos, upload (multipart title/thumbnail/data), delete, like, unlike and playback count.
+// account's videos, upload (multipart title/thumbnail/data; the video belongs to the app of the
+// application id header), delete, like, unlike and playback count.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,25 +14,30 @@ namespace SdkServer
 	{
 		class VideoRecord
 		{
-			public string Id, Title, UserId;
+			public string Id, Title, UserId, AppId;
 			public uint PlaybackCount;
 			public readonly HashSet<string> LikedBy = new HashSet<string>();
 
 			public object ToJson()
 			{
 				return new Dictionary<string, object> {
-					{ "id", Id }, { "title", Title }, { "user_id", UserId }, { "like_count", LikedBy.Count }, { "playback_count", PlaybackCount },
+					{ "id", Id }, { "title", Title }, { "user_id", UserId }, { "app_id", AppId }, { "like_count", LikedBy.Count }, { "playback_count", PlaybackCount },
 				};
 			}
 		}
 
 		static readonly List<VideoRecord> sVideos = new List<VideoRecord>();
 
+		// the videos (of one app, or all for a null appId) whose title contains the query (all for none)
+		internal static List<object> Listed(string appId, string query)
+		{
+			lock (sVideos) return sVideos.Where(v => (appId == null || v.AppId == appId) && (string.IsNullOrEmpty(query) || v.Title.Contains(query, StringComparison.OrdinalIgnoreCase))).Select(v => v.ToJson()).ToList();
+		}
+
 		public static void Map(RouteGroupBuilder open, RouteGroupBuilder session)
 		{
 			session.MapGet("/videos", (HttpContext context) => {
-				string query = context.Request.Query["query"];
-				lock (sVideos) return SdkServerHost.Page(context, "videos", sVideos.Where(v => string.IsNullOrEmpty(query) || v.Title.Contains(query, StringComparison.OrdinalIgnoreCase)).Select(v => v.ToJson()).ToList());
+				return SdkServerHost.Page(context, "videos", Listed(null, context.Request.Query["query"]));
 			});
 			session.MapGet("/account/videos", (HttpContext context) => {
 				string userId = SdkServerHost.CurrentUser(context).Id;
@@ -39,7 +45,7 @@ namespace SdkServer
 			});
 			session.MapPost("/videos", (HttpContext context) => {
 				if (!context.Request.HasFormContentType || context.Request.Form.Files["data"] == null) return Results.StatusCode(422);
-				VideoRecord video = new VideoRecord { Id = Guid.NewGuid().ToString("N").Substring(0, 12), Title = SdkServerHost.Form(context, "title"), UserId = SdkServerHost.CurrentUser(context).Id };
+				VideoRecord video = new VideoRecord { Id = Guid.NewGuid().ToString("N").Substring(0, 12), Title = SdkServerHost.Form(context, "title"), UserId = SdkServerHost.CurrentUser(context).Id, AppId = context.Request.Headers[Apps.ApplicationHeader].ToString() };
 				lock (sVideos) sVideos.Add(video);
 				return Results.Json(video.ToJson(), statusCode: 201);
 			});

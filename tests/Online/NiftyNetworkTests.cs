@@ -146,6 +146,17 @@ namespace Tests.Online
 			Assert.Equal(new[] { 10, 12, 12 }, Array.ConvertAll(rank, r => r.stroke));
 			Assert.Equal(new[] { 1, 2, 2 }, Array.ConvertAll(rank, r => r.num));	// ties share a place
 			Assert.Empty(Call(cb => a.CallGetChallengeRanking(false, cb)).challengeRanking.rankArray);
+
+			// yesterday's place: this device sent 12 then; players left 10, 11 and 12 (counted: better ones)
+			DateTime y = a.GetClock().AddDays(-1);
+			PlayerPrefs.SetInt("DEFINE_MY_RANK_DATA_" + y.ToString("yyyy/MM/dd"), 12);
+			foreach (int stroke in new[] { 10, 11, 12 }) {
+				NCMBObject row = new NCMBObject("ChallengeRanking");
+				row["month"] = y.ToString("yyyy/MM");
+				row[y.Day + "days"] = stroke;
+				Save(row);
+			}
+			Assert.Equal(2, Call(cb => a.CallGetChallengeYesterdayNum(cb)).challngeYesterdayNum.num);
 		}
 
 		[Fact]

@@ -40,11 +40,12 @@ namespace Tests.Sdk
 		}
 
 		// FAS.Init() and frames until its start-up is through: logged in, stats sent (launch
-		// count 1 on the device's first start) and the official user loaded.
+		// count 1 on the device's first start) and the official user loaded. The first start of
+		// the run may outlast the runner's timeout while the server warms up; FAS then retries.
 		protected static void Started()
 		{
 			FAS.Init();
-			Assert.True(RunUntil(() => FASUser.IsLoggedIn() && FAS.CurrentUser != null && FAS.CurrentUser.LaunchCount == 1 && FAS.OfficialUser != null));
+			Assert.True(RunUntil(() => FASUser.IsLoggedIn() && FAS.CurrentUser != null && FAS.CurrentUser.LaunchCount == 1 && FAS.OfficialUser != null, 20000));
 		}
 
 		// Frames a real millisecond apart, so that answers arrive within the runner's game-time timeout.

@@ -6,10 +6,11 @@ namespace Cyvanix.AppSteroid.Models
 	public class App
 	{
 		public string Id { get; protected set; }
+		public string Name { get; protected set; }
 
 		public static App FromJson(IDictionary<string, object> json)
 		{
-			return new App { Id = ModelJson.GetString(json, "id") };
+			return new App { Id = ModelJson.GetString(json, "id"), Name = ModelJson.GetString(json, "name") };
 		}
 
 		public static App ParseJson(string json, out Error error)

@@ -9,11 +9,14 @@ namespace Cyvanix.AppSteroid.Models
 		public string Subject { get; set; }
 		public string Text { get; set; }
 
+		public static DirectMessage FromJson(IDictionary<string, object> json)
+		{
+			return new DirectMessage { Id = ModelJson.GetString(json, "id"), Subject = ModelJson.GetString(json, "subject"), Text = ModelJson.GetString(json, "text") };
+		}
+
 		public static DirectMessage ParseJson(string json, out Error error)
 		{
-			return ModelJson.Parse(json, (IDictionary<string, object> dict) => new DirectMessage {
-				Id = ModelJson.GetString(dict, "id"), Subject = ModelJson.GetString(dict, "subject"), Text = ModelJson.GetString(dict, "text"),
-			}, out error);
+			return ModelJson.Parse(json, FromJson, out error);
 		}
 	}
 }

@@ -12,10 +12,15 @@ namespace Cyvanix.AppSteroid.Models
 
 		public string Id { get; protected set; }
 		public string Title { get; protected set; }
+		public uint LikeCount { get; protected set; }
+		public uint PlaybackCount { get; protected set; }
 
 		public static Video FromJson(IDictionary<string, object> json)
 		{
-			return new Video { Id = ModelJson.GetString(json, "id"), Title = ModelJson.GetString(json, "title") };
+			return new Video {
+				Id = ModelJson.GetString(json, "id"), Title = ModelJson.GetString(json, "title"),
+				LikeCount = ModelJson.GetUInt(json, "like_count"), PlaybackCount = ModelJson.GetUInt(json, "playback_count"),
+			};
 		}
 
 		public static Video ParseJson(string json, out Error error)

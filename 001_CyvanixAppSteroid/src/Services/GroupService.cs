@@ -72,7 +72,7 @@ namespace Cyvanix.AppSteroid.Services
 			string url = ApiRequest.Url("/group_message_groups" + ApiRequest.Query("page", page == DefaultPageNumber ? null : (object)page, "query", query));
 			ApiRequest.Send(client, true, url, null, (string text, Error error) => {
 				if (error == null && page == DefaultPageNumber && string.IsNullOrEmpty(query)) {
-					TextCache.Save(MessageGroupListCacheKey, text);
+					TextCache.Save(CacheKey(MessageGroupListCacheKey), text);
 				}
 				ParseList<Group>(text, error, Group.ParseJsonGroupList, callback);
 			});
@@ -80,16 +80,24 @@ namespace Cyvanix.AppSteroid.Services
 
 		public void GetGroupMessageGroupListFromCache(Action<IList<Group>, ListMeta, Error> callback)
 		{
-			FromCache<Group>(MessageGroupListCacheKey, Group.ParseJsonGroupList, callback);
+			FromCache<Group>(CacheKey(MessageGroupListCacheKey), Group.ParseJsonGroupList, callback);
 		}
 
 		public void GetGroup(string groupId, Action<Group, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send<Group>(client, true, GroupUrl(groupId, string.Empty), null, Group.ParseJson, callback);
 		}
 
 		public void EditGroup(string groupId, string name, Action<Group, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			WWWForm form = ApiRequest.MethodForm("patch");
 			form.AddField("name", name ?? string.Empty);
 			ApiRequest.Send<Group>(client, true, GroupUrl(groupId, string.Empty), form, Group.ParseJson, callback);
@@ -97,28 +105,44 @@ namespace Cyvanix.AppSteroid.Services
 
 		public void DeleteGroup(string groupId, Action<Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send(client, true, GroupUrl(groupId, string.Empty), ApiRequest.MethodForm("delete"), callback);
 		}
 
 		// Subscribed groups send the user a push notification for each new message.
 		public void Subscribe(string groupId, Action<Group, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send<Group>(client, true, GroupUrl(groupId, "/subscribe"), ApiRequest.MethodForm("put"), Group.ParseJson, callback);
 		}
 
 		public void Unsubscribe(string groupId, Action<Group, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send<Group>(client, true, GroupUrl(groupId, "/unsubscribe"), ApiRequest.MethodForm("put"), Group.ParseJson, callback);
 		}
 
 		public void GetGroupMemberList(string groupId, uint page, Action<IList<Member>, ListMeta, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(new List<Member>(), null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.SendList<Member>(client, true, GroupUrl(groupId, "/members" + PageQuery(page)), null, Member.ParseJsonMemberList, callback);
 		}
 
 		public void AddMember(string groupId, string userId, Action<Member, Error> callback)
 		{
-			if (string.IsNullOrEmpty(userId)) {
+			if (Invalid(groupId, userId)) {
 				callback(null, new Error(Error.ErrorCode.InvalidParameters));
 				return;
 			}
@@ -129,6 +153,10 @@ namespace Cyvanix.AppSteroid.Services
 
 		public void DeleteMember(string groupId, string userId, Action<Error> callback)
 		{
+			if (Invalid(groupId, userId)) {
+				callback(new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send(client, true, GroupUrl(groupId, "/members/" + WWW.EscapeURL(userId ?? string.Empty)), ApiRequest.MethodForm("delete"), callback);
 		}
 
@@ -139,7 +167,7 @@ namespace Cyvanix.AppSteroid.Services
 
 		public void SendGroupMessage(string groupId, Texture2D image, Action<GroupMessage, Error> callback)
 		{
-			if (image == null) {
+			if (image == null || Invalid(groupId)) {
 				callback(null, new Error(Error.ErrorCode.InvalidParameters));
 				return;
 			}
@@ -168,9 +196,13 @@ namespace Cyvanix.AppSteroid.Services
 		// The latest messages first. The first page is cached for GetGroupMessageListFromCache.
 		public void GetGroupMessageList(string groupId, uint page, Action<IList<GroupMessage>, ListMeta, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(new List<GroupMessage>(), null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send(client, true, GroupUrl(groupId, "/messages" + PageQuery(page)), null, (string text, Error error) => {
 				if (error == null && page == DefaultPageNumber) {
-					TextCache.Save(MessageListCacheKey + groupId, text);
+					TextCache.Save(CacheKey(MessageListCacheKey + groupId), text);
 				}
 				ParseList<GroupMessage>(text, error, GroupMessage.ParseJsonGroupMessageList, callback);
 			});
@@ -178,15 +210,19 @@ namespace Cyvanix.AppSteroid.Services
 
 		public void GetGroupMessageListFromCache(string groupId, Action<IList<GroupMessage>, ListMeta, Error> callback)
 		{
-			FromCache<GroupMessage>(MessageListCacheKey + groupId, GroupMessage.ParseJsonGroupMessageList, callback);
+			FromCache<GroupMessage>(CacheKey(MessageListCacheKey + groupId), GroupMessage.ParseJsonGroupMessageList, callback);
 		}
 
 		// Deletes all the group's messages, and their cached copy.
 		public void DeleteMessges(string groupId, Action<Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send(client, true, GroupUrl(groupId, "/messages"), ApiRequest.MethodForm("delete"), (Error error) => {
 				if (error == null) {
-					TextCache.Save(MessageListCacheKey + groupId, Json.Serialize(new Dictionary<string, object> { { "group_messages", new List<object>() } }));
+					TextCache.Save(CacheKey(MessageListCacheKey + groupId), Json.Serialize(new Dictionary<string, object> { { "group_messages", new List<object>() } }));
 				}
 				callback(error);
 			});
@@ -195,23 +231,35 @@ namespace Cyvanix.AppSteroid.Services
 		// The message and the ones before it count as read by the logged-in user.
 		public void MarkAsReadGroupMessage(string groupId, string groupMessageId, Action<Error> callback)
 		{
+			if (Invalid(groupId, groupMessageId)) {
+				callback(new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send(client, true, GroupUrl(groupId, "/messages/" + WWW.EscapeURL(groupMessageId ?? string.Empty) + "/read"), ApiRequest.MethodForm("put"), callback);
 		}
 
 		// A hidden group is left out of the logged-in user's group lists until it is shown again.
 		public void HideGroup(string groupId, Action<Group, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send<Group>(client, true, GroupUrl(groupId, "/hide"), ApiRequest.MethodForm("put"), Group.ParseJson, callback);
 		}
 
 		public void ShowGroup(string groupId, Action<Group, Error> callback)
 		{
+			if (Invalid(groupId)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send<Group>(client, true, GroupUrl(groupId, "/show"), ApiRequest.MethodForm("put"), Group.ParseJson, callback);
 		}
 
 		private void SendMessage(string groupId, string type, string field, string value, Action<GroupMessage, Error> callback)
 		{
-			if (string.IsNullOrEmpty(value)) {
+			if (Invalid(groupId, value)) {
 				callback(null, new Error(Error.ErrorCode.InvalidParameters));
 				return;
 			}
@@ -219,6 +267,24 @@ namespace Cyvanix.AppSteroid.Services
 			form.AddField("type", type);
 			form.AddField(field, value);
 			ApiRequest.Send<GroupMessage>(client, true, GroupUrl(groupId, "/messages"), form, GroupMessage.ParseJson, callback);
+		}
+
+		// an id that the call needs is missing
+		private static bool Invalid(params string[] ids)
+		{
+			foreach (string id in ids) {
+				if (string.IsNullOrEmpty(id)) {
+					return true;
+				}
+			}
+			return false;
+		}
+
+		// Cached lists are the logged-in user's (their unread counts and hidden groups), so each
+		// user of the device has their own.
+		private string CacheKey(string key)
+		{
+			return key + "_" + (client.User != null ? client.User.Id : string.Empty);
 		}
 
 		private static string GroupUrl(string groupId, string path)

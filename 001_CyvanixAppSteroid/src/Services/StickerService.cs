@@ -26,11 +26,19 @@ namespace Cyvanix.AppSteroid.Services
 
 		public void GetStickerSet(string id, Action<StickerSet, Error> callback)
 		{
+			if (string.IsNullOrEmpty(id)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send<StickerSet>(client, true, ApiRequest.Url("/sticker_sets/" + WWW.EscapeURL(id ?? string.Empty)), null, StickerSet.ParseJson, callback);
 		}
 
 		public void GetSticker(string id, Action<Sticker, Error> callback)
 		{
+			if (string.IsNullOrEmpty(id)) {
+				callback(null, new Error(Error.ErrorCode.InvalidParameters));
+				return;
+			}
 			ApiRequest.Send<Sticker>(client, true, ApiRequest.Url("/stickers/" + WWW.EscapeURL(id ?? string.Empty)), null, Sticker.ParseJson, callback);
 		}
 	}

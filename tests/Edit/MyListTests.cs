@@ -1,0 +1,64 @@
+// My list: a course is added with the heart of the edit-play result dialog, and removed from the
+// my-list panel (row -> course dialog -> delete -> yes), which asks the scene to delete it.
+using NCMB;
+using UnityEngine;
+using Xunit;
+using static Tests.Edit.EditWorld;
+
+namespace Tests.Edit
+{
+	public class MyListTests : Tests.Online.OnlineNet
+	{
+		static OnlineAccessDialog Access() { return Make<OnlineAccessDialog>("Access", null, "Frame", Go("F"), "findText", Go("T"), "accessText", Go("A")); }
+
+		static void Until(System.Func<bool> done)
+		{
+			for (int i = 0; i < 600 && !done(); i++)
+				PlayerLoop.RunFrame();
+			Assert.True(done());
+		}
+
+		[Fact]
+		public void CourseIsAddedWithTheHeartAndRemovedFromTheList()
+		{
+			NiftyNetwork maker = SignedUp("Aki");
+			Call(cb => maker.CallSendStageData(0, "Hill", "DATA", cb));
+			string id = maker.stageIdList[0];
+			Object.DestroyImmediate(maker.gameObject);
+			NiftyNetwork p = SignedUp("Bo");
+			Managers();
+			Call(cb => p.CallChooseStageData(id, cb));
+
+			EditPlayResultDialog result = Make<EditPlayResultDialog>("Result", null, "spMyListIcon", Go("Heart").AddComponent<tk2dSprite>(),
+				"accessDialog", Access(), "objResult", Go("R"));
+			result.ClickMyList();
+			result.ClickBack();
+			Until(() => p.favoriteStageList.Contains(id));
+			Object.DestroyImmediate(result.gameObject);		// before it changes scene
+			System.Func<long> favourites = () => System.Convert.ToInt64(Find(new NCMBQuery<NCMBObject>("StageList"))[0]["favorite"]);
+			Assert.Equal(1L, favourites());
+
+			GameObject scene = Go("Scene_EditModeSelect");
+			scene.SetActive(false);
+			Scene_EditModeSelect select = scene.AddComponent<Scene_EditModeSelect>();
+			select.enabled = false;		// its OnEnable starts the whole mode-select screen
+			Set(select, "accessDialog", Access());
+			scene.SetActive(true);
+			Transform prefabs = Prefabs();
+			GameObject root = Go("Root", prefabs);
+			EditMyListDialog prefab = Make<EditMyListDialog>("Dialog", prefabs, "objRoot", root, "textName", Go("Name").AddComponent<TextMesh>());
+			root.transform.parent = prefab.transform;
+			EditMyList list = Make<EditMyList>("MyList", null, "dialog", Go("D"), "scrollRect", Go("S").AddComponent<UnityEngine.UI.ScrollRect>(),
+				"prefabEditDialog", prefab.gameObject, "sceneEditmode", select);
+
+			Assert.Equal(NiftyNetwork.RESULT.SUCCESS, Call(cb => p.CallFindStageData(NiftyNetwork.FIND_MODE.FAVORITE, cb)).result);
+			list.CLickList(0);
+			list.GetComponentInChildren<EditMyListDialog>().ClickDelete();
+			SingletonCustom<DM>.Instance.ClickButton(0);		// はい
+			Until(() => SingletonCustom<DM>.Instance.IsOpen());
+			Assert.Empty(p.favoriteStageList);
+			Assert.Equal(0L, favourites());
+			Assert.StartsWith("マイリストに登録している", SingletonCustom<DM>.Instance.GetDialogText());	// the list is empty now
+		}
+	}
+}
