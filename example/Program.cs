@@ -44,7 +44,8 @@ namespace Example
 			// the engine saves PlayerPrefs when the player quits
 			PlayerPrefs.Save();
 			Console.WriteLine("saved data:");
-			Console.WriteLine("  FasKeyValueData.json: signed-up SDK users on this device: " + FASUser.LoadSignedUpUsers().Count);
+			if (FAS.Instance != null)
+				Console.WriteLine("  FasKeyValueData.json: signed-up SDK users on this device: " + FASUser.LoadSignedUpUsers().Count);
 			foreach (string line in File.ReadAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"))) {
 				// the stand-in's file: kind, key (base64), value, tab separated
 				string[] part = line.Split('\t');

@@ -10,7 +10,6 @@ using Cyvanix.AppSteroid;
 using Cyvanix.AppSteroid.Models;
 using Cyvanix.AppSteroid.Services;
 using SdkServer;
-using UnityEngine;
 using EngineScenes = UnityEngine.SceneManagement.SceneManager;
 using Xunit;
 
@@ -24,7 +23,9 @@ namespace Tests.Sdk
 		{
 			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mp4");
 			File.WriteAllBytes(path, new byte[] { 0, 0, 0, 24, 102, 116, 121, 112 });
-			return Call<Video>(cb => Videos.UploadVideo(path, null, title, cb, p => { }));
+			(Video, Error) result = Call<Video>(cb => Videos.UploadVideo(path, null, title, cb, p => { }));
+			File.Delete(path);
+			return result;
 		}
 
 		[Fact]
