@@ -16,11 +16,11 @@ namespace Tests.Game
 	{
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		// an empty scene, a new device's save data, no pause, no ad granted
+		// an empty scene, a new device's save data, the SDK (that SceneManager starts) pointed at
+		// the server stand-in, no pause, no ad granted
 		public static void Reset()
 		{
-			PlayerLoop.Reset();
-			PlayerPrefs.DeleteAll();
+			Tests.Sdk.SdkNet.Fresh(null);
 			StateBaseClass.SetPauseFlg(StateBaseClass.PAUSE_LEVEL.NONE);
 			Tapjoy.SetVideoAvailableForTest(false);
 			Advertisement.SetShowResultForTest(null);

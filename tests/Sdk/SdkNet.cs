@@ -23,7 +23,7 @@ namespace Tests.Sdk
 		}
 
 		// endPoint: another provisioning endpoint than the server stand-in
-		protected static void Fresh(string endPoint)
+		internal static void Fresh(string endPoint)
 		{
 			PlayerLoop.Reset();
 			PlayerPrefs.DeleteAll();
