@@ -27,6 +27,7 @@ namespace Tests.Sdk
 		public void SignUpThenLogInWithTheStoredUser()
 		{
 			Started();
+			Call<User>(cb => FASUser.GetAccount(cb));	// the first user's account is cached
 			var (user, error) = Call<User>(cb => FASUser.SignUp("Taro", cb));
 			Assert.Null(error);
 			List<User> users = FASUser.LoadSignedUpUsers();
@@ -36,6 +37,7 @@ namespace Tests.Sdk
 
 			Assert.Null(Call(cb => FASUser.LogIn(last.Id, last.Token, cb)));
 			Assert.Equal("Taro", FAS.CurrentUser.Name);
+			Assert.Equal("Taro", Call<User>(cb => FASUser.GetAccountFromCache(cb)).Item1.Name);
 			Assert.Equal(401, Call(cb => FASUser.LogIn(last.Id, "not-the-token", true, cb)).Code);
 		}
 

@@ -138,16 +138,17 @@ namespace Cyvanix.AppSteroid.Services
 			ApiRequest.Send(client, true, ApiRequest.Url("/account"), null, OnAccount(callback));
 		}
 
-		// The last cached account; a request when nothing is cached yet.
+		// The last cached account; a request when nothing is cached yet or the cache holds
+		// another user's account (an earlier login on this device).
 		public void GetAccountFromCache(Action<User, Error> callback)
 		{
 			string text = TextCache.Load(AccountCacheKey);
-			if (text == null) {
+			Error error = null;
+			User user = text == null ? null : User.ParseJson(text, out error);
+			if (text == null || (error == null && client.User != null && user.Id != client.User.Id)) {
 				GetAccount(callback);
 				return;
 			}
-			Error error;
-			User user = User.ParseJson(text, out error);
 			callback(user, error);
 		}
 
