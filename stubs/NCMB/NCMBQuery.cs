@@ -28,7 +28,6 @@ namespace NCMB
 		public NCMBQuery<T> WhereNotEqualTo(string key, object value) { return Add(key, "$ne", value); }
 		public NCMBQuery<T> WhereLessThan(string key, object value) { return Add(key, "$lt", value); }
 		public NCMBQuery<T> WhereLessThanOrEqualTo(string key, object value) { return Add(key, "$lte", value); }
-		public NCMBQuery<T> WhereGreaterThan(string key, object value) { return Add(key, "$gt", value); }
 		public NCMBQuery<T> WhereGreaterThanOrEqualTo(string key, object value) { return Add(key, "$gte", value); }
 		public NCMBQuery<T> WhereContainedIn(string key, IEnumerable<object> values) { return Add(key, "$in", new List<object>(values)); }
 		public NCMBQuery<T> WhereNotContainedIn(string key, IEnumerable<object> values) { return Add(key, "$nin", new List<object>(values)); }

@@ -85,13 +85,6 @@ namespace UnityEngine
 				routine.Stop();
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in SceneObjects.sCoroutines)
-				if (ReferenceEquals(co.mOwner, this))
-					co.Stop();
-		}
-
 		// ---- Invoke ----
 
 		public void Invoke(string methodName, float time)
@@ -147,7 +140,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class UnityException : Exception

@@ -87,15 +87,6 @@ namespace UnityEngine
 
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 
-		public static bool HasKey(string key)
-		{
-			lock (sLock)
-			{
-				EnsureLoaded();
-				return sValues.ContainsKey(key);
-			}
-		}
-
 		public static void DeleteKey(string key)
 		{
 			lock (sLock)

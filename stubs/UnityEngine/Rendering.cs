@@ -288,7 +288,6 @@ namespace UnityEngine
 		public Camera() { sAll.Add(this); }
 
 		public float fieldOfView { get; set; } = 60f;
-		public float orthographicSize { get; set; } = 5f;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public float aspect { get { return PixelWidth / PixelHeight; } }
 

@@ -12,15 +12,12 @@ namespace UnityEngine
 		static float sDeltaTime = kFrame;
 		static float sUnscaledDeltaTime = kFrame;
 		static float sTimeScale = 1f;
-		static float sFixedDeltaTime = kFrame;
 
 		public static float deltaTime { get { return sDeltaTime; } }
 
 		public static float unscaledDeltaTime { get { return sUnscaledDeltaTime; } }
 
 		public static float time { get { return (float)sTime; } }
-
-		public static float unscaledTime { get { return (float)sUnscaledTime; } }
 
 		public static float realtimeSinceStartup { get { return (float)sUnscaledTime; } }
 
@@ -30,12 +27,6 @@ namespace UnityEngine
 		{
 			get { return sTimeScale; }
 			set { sTimeScale = value < 0f ? 0f : value; }
-		}
-
-		public static float fixedDeltaTime
-		{
-			get { return sFixedDeltaTime; }
-			set { sFixedDeltaTime = value; }
 		}
 
 		// one frame of the player loop
@@ -56,7 +47,6 @@ namespace UnityEngine
 			sDeltaTime = kFrame;
 			sUnscaledDeltaTime = kFrame;
 			sTimeScale = 1f;
-			sFixedDeltaTime = kFrame;
 		}
 	}
 }

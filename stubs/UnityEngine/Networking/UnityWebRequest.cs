@@ -103,8 +103,6 @@ namespace UnityEngine.Networking
 			this.request = request;
 		}
 
-		public UnityWebRequest webRequest { get { return request; } }
-
 		public override bool isDone { get { return request.isDone; } }
 
 		public override float progress { get { return request.isDone ? 1f : request.uploadProgress * 0.5f; } }
