@@ -2297,7 +2297,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 					else{
                         
                     
-						if( objectList.Count == 0 ){
+						if( stageList.Count < 2 ){
 							AccessEnd( RESULT.NOT_FOUND );
 							return;
 						}
@@ -2333,7 +2333,8 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 								AccessEnd( RESULT.FALSE );
 							}
 							else{
-								challengeStageObject = objectList[0];
+								// キューが空なら今作った今日の分
+								challengeStageObject = objectList.Count > 0 ? objectList[0] : tmpObject;
 								findStageData.InitChallenge( challengeStageObject ,1);
 								AccessEnd( RESULT.SUCCESS );
 							}

@@ -497,6 +497,22 @@ public class Scene_EditCourse : MonoBehaviourExtension
 	}
 
 	/// <summary>
+	/// テストプレイボタン: 保存してプレビュー画像(edit_preview番号.png)を撮り、テストプレイへ
+	/// </summary>
+	public void ClickTestPlayButton()
+	{
+		if (!this.IsActive() || instanceParSettingDialog != null)
+		{
+			return;
+		}
+		SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_COMMON);
+		SaveEditData();
+		Application.CaptureScreenshot("edit_preview" + GameSaveData.GetCurrentEditIdx() + ".png");
+		GameSaveData.SetSelectGameMode(GameSaveData.GameMode.TEST_PLAY);
+		SingletonCustom<SceneManager>.Instance.NextScene(SceneManager.SceneType.MAIN);
+	}
+
+	/// <summary>
 	/// 戻るボタン
 	/// </summary>
 	public void ClickReturnButton()

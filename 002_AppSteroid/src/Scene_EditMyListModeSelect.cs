@@ -201,11 +201,11 @@ public partial class Scene_EditMyListModeSelect : MonoBehaviour {
 		GameSaveData.SetMemberNum( GameSaveData.GetPlayerNum(false) + GameSaveData.GetCpuNum(), true );
 		//ホール数ボタン
 		for ( var i = 0; i < holeNumButton.Length; i++ ) {
-			holeNumButton[i].TextureName = (i != GameSaveData.GetSelectHoleNum()) ? 
+			holeNumButton[i].TextureName = (i != GameSaveData.GetSelectHoleNum(true)) ? 
 				BASE_BTN_NAME : SELE_BTN_NAME;
 		}
 		// The saved hole count selection is an index into holeNumButton (0, 1 or 2).
-		holeNumSeleFrame.localPosition = holeNumButton[GameSaveData.GetSelectHoleNum()].transform.localPosition;
+		holeNumSeleFrame.localPosition = holeNumButton[GameSaveData.GetSelectHoleNum(true)].transform.localPosition;
 		//開始ホール番号
 		startHoleNo.text = (GameSaveData.GetStartHoleNo() + 1).ToString();
 
@@ -333,16 +333,16 @@ public partial class Scene_EditMyListModeSelect : MonoBehaviour {
 		}
 
 		//今までのmodeボタンのtextureを変える
-		holeNumButton[GameSaveData.GetSelectHoleNum()].TextureName =  BASE_BTN_NAME;
+		holeNumButton[GameSaveData.GetSelectHoleNum(true)].TextureName =  BASE_BTN_NAME;
 
 		//変更
 		GameSaveData.SetSelectHoleNum(_no, true);
 		// Debug output of the new saved hole count selection.
 		Debug.Log("GameSaveData.GetSelectHoleNum(true) = " 
                   + GameSaveData.GetSelectHoleNum(true));
-		holeNumButton[GameSaveData.GetSelectHoleNum()].TextureName = SELE_BTN_NAME;
+		holeNumButton[GameSaveData.GetSelectHoleNum(true)].TextureName = SELE_BTN_NAME;
 		holeNumSeleFrame.localPosition 
-            = holeNumButton[GameSaveData.GetSelectHoleNum()].transform.localPosition;
+            = holeNumButton[GameSaveData.GetSelectHoleNum(true)].transform.localPosition;
 		SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_COMMON);
 	}
 

@@ -117,6 +117,8 @@ namespace UnityEngine
 					Stop();
 					return;
 				}
+				if (mDone)		// its owner was destroyed during this step
+					return;
 				if (!more)
 				{
 					mStack.Pop();

@@ -1,5 +1,5 @@
 // The course editor: parts edited through the operation buttons (EditButtonManager) and the par
-// dialog, the course saved in its slot and read back.
+// dialog, the course saved in its slot by the test play and read back.
 using UnityEngine;
 using Xunit;
 using Kind = CourseEditData.Kind;
@@ -25,9 +25,8 @@ namespace Tests.Edit
 		[Fact]
 		public void EditedCourseIsSavedInItsSlotAndReadBack()
 		{
-			PlayerLoop.Reset();
-			PlayerPrefs.DeleteAll();
-			EditWorld.Managers();
+			Tests.Game.GameWorld.Reset();
+			SceneManager scene = Tests.Game.GameWorld.Root();
 			GameSaveData.SetCurrentEditIdx(6);
 			Scene_EditCourse edit = EditWorld.EditScene();
 			EditButtonManager buttons = Buttons(edit);
@@ -48,7 +47,11 @@ namespace Tests.Edit
 			dialog.ClickBackButton();
 			EditWorld.Frames(0.6f);
 			Assert.Null(edit.GetComponentInChildren<ParSettingDialog>());
-			edit.SaveEditData();
+			string preview = System.IO.Path.Combine(Application.persistentDataPath, "edit_preview6.png");
+			System.IO.File.Delete(preview);
+			edit.ClickTestPlayButton();		// saves the course, takes its preview and plays it
+			Assert.True(System.IO.File.Exists(preview));
+			Assert.True(GameSaveData.CheckSelectGameMode(GameSaveData.GameMode.TEST_PLAY) && scene.CheckNextScene(SceneManager.SceneType.MAIN));
 
 			string saved = GameSaveData.GetCourseEditData(6);
 			string[] slots = saved.Split('/');

@@ -1,9 +1,11 @@
 // My list: a course is added with the heart of the edit-play result dialog, and removed from the
-// my-list panel (row -> course dialog -> delete -> yes), which asks the scene to delete it.
+// my-list panel (row -> course dialog -> delete -> yes), which asks the scene to delete it; the
+// versus screen on the list opens with its hole choice.
 using NCMB;
 using UnityEngine;
 using Xunit;
 using static Tests.Edit.EditWorld;
+using GameWorld = Tests.Game.GameWorld;
 
 namespace Tests.Edit
 {
@@ -50,6 +52,7 @@ namespace Tests.Edit
 			root.transform.parent = prefab.transform;
 			EditMyList list = Make<EditMyList>("MyList", null, "dialog", Go("D"), "scrollRect", Go("S").AddComponent<UnityEngine.UI.ScrollRect>(),
 				"prefabEditDialog", prefab.gameObject, "sceneEditmode", select);
+			Set(select, "instanceEditMyList", list);		// as the scene opened it: the delete destroys it mid-coroutine
 
 			Assert.Equal(NiftyNetwork.RESULT.SUCCESS, Call(cb => p.CallFindStageData(NiftyNetwork.FIND_MODE.FAVORITE, cb)).result);
 			list.CLickList(0);
@@ -59,6 +62,31 @@ namespace Tests.Edit
 			Assert.Empty(p.favoriteStageList);
 			Assert.Equal(0L, favourites());
 			Assert.StartsWith("マイリストに登録している", SingletonCustom<DM>.Instance.GetDialogText());	// the list is empty now
+		}
+
+		[Fact]
+		public void VersusOnTheListOpensWithAHoleChoice()
+		{
+			GameWorld.Reset();
+			GameWorld.Root();
+			GameWorld.Make<CaddieManager>("CaddieManager");
+			for (int i = 0; i < 9; i++)
+				SingletonCustom<NiftyNetwork>.Instance.findStageDataList.Add(new NiftyNetwork.StageData());
+			ButtonScript[] holes = new ButtonScript[3];
+			Transform[] anchors = new Transform[3];
+			for (int i = 0; i < 3; i++) {
+				holes[i] = GameWorld.Make<ButtonScript>("Hole" + i);
+				anchors[i] = Go("Anchor" + i).transform;
+			}
+			holes[1].transform.localPosition = new Vector3(5f, 0f, 0f);
+			var select = GameWorld.Make<Scene_EditMyListModeSelect>("Scene_EditMyListModeSelect", null, "holeNumButton", holes,
+				"holeNumAnchor", anchors, "startHoleAnchor", anchors, "playerNumButton", System.Array.ConvertAll(holes, h => Object.Instantiate(h)));
+			PlayerLoop.RunFrame();
+			Transform frame = GameWorld.Get<Transform>(select, "holeNumSeleFrame");
+			select.ClickHoleNumButton(1);		// 9 holes: the list holds 9 courses
+			Assert.Equal(holes[1].transform.localPosition, frame.localPosition);
+			select.ClickStartHoleNoButton(-1);
+			Assert.Equal("9", GameWorld.Get<TextMesh>(select, "startHoleNo").text);
 		}
 	}
 }

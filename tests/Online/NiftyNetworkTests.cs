@@ -119,21 +119,19 @@ namespace Tests.Online
 		public void ChallengeStageAndRanking()
 		{
 			NiftyNetwork a = SignedUp("Aki");
-			// the operator's first challenge day and two played, hard courses to pick the next from
-			NCMBObject day = new NCMBObject("ChallengeStage2");
-			day["day"] = a.GetClock().ToString("yyyy/MM/dd");
-			day["stageId1"] = "s1"; day["stageData1"] = "D1"; day["stageId2"] = "s2"; day["stageData2"] = "D2";
-			Save(day);
+			// an empty challenge queue and two played, hard courses to fill it from
 			for (int i = 0; i < 2; i++) {
 				NCMBObject s = new NCMBObject("StageList");
 				s["gimmick"] = 1; s["perBreakRate"] = 0.2; s["playNum"] = 5; s["stageData"] = "C" + i;
 				s["geoPoint"] = new NCMBGeoPoint { Latitude = i, Longitude = i };
 				Save(s);
 			}
-			Assert.Equal(RESULT.SUCCESS, Call(cb => a.CallChallengeStage(cb)).result);
-			Assert.Equal("D1", a.findStageData.stageData);
+			Assert.Equal(RESULT.SUCCESS, Call(cb => a.CallChallengeStage(cb)).result);	// today's is made
+			string first = a.findStageData.stageData;
 			a.SetNextChallengeStage();
-			Assert.Equal("D2", a.findStageData.stageData);
+			Assert.Equal(first == "C0" ? "C1" : "C0", a.findStageData.stageData);
+			Assert.Equal(RESULT.SUCCESS, Call(cb => a.CallChallengeStage(cb)).result);
+			Assert.Equal(first, a.findStageData.stageData);
 			Assert.Equal(2, Find(new NCMBQuery<NCMBObject>("ChallengeStage2")).Count);	// the next day was made
 
 			int[] strokes = { 12, 10, 12 };
