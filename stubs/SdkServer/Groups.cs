@@ -130,7 +130,7 @@ namespace SdkServer
 			});
 			session.MapGet("/groups/{id}", (HttpContext context, string id) => WithGroup(context, id, (g, u) => Results.Json(g.ToJson(u.Id))));
 			session.MapPatch("/groups/{id}", (HttpContext context, string id) => Change(context, id, (g, u) => g.Name = SdkServerHost.Form(context, "name")));
-			session.MapDelete("/groups/{id}", (HttpContext context, string id) => WithGroup(context, id, (g, u) => { sGroups.Remove(g); return Results.NoContent(); }));
+			session.MapDelete("/groups/{id}", (HttpContext context, string id) => WithGroup(context, id, (g, u) => { sGroups.Remove(g); Utility.Deleted("group", id); return Results.NoContent(); }));
 			session.MapPut("/groups/{id}/subscribe", (HttpContext context, string id) => Change(context, id, (g, u) => g.SubscribedBy.Add(u.Id)));
 			session.MapPut("/groups/{id}/unsubscribe", (HttpContext context, string id) => Change(context, id, (g, u) => g.SubscribedBy.Remove(u.Id)));
 			session.MapPut("/groups/{id}/hide", (HttpContext context, string id) => Change(context, id, (g, u) => g.HiddenBy.Add(u.Id)));
@@ -183,7 +183,7 @@ namespace SdkServer
 				g.Messages.Add(message);
 				return Results.Json(message.ToJson(), statusCode: 201);
 			}));
-			session.MapDelete("/groups/{id}/messages", (HttpContext context, string id) => WithGroup(context, id, (g, u) => { g.Messages.Clear(); return Results.NoContent(); }));
+			session.MapDelete("/groups/{id}/messages", (HttpContext context, string id) => WithGroup(context, id, (g, u) => { g.Messages.ForEach(m => Utility.Deleted("group_message", m.Id)); g.Messages.Clear(); return Results.NoContent(); }));
 			// the message and those before it count as read by the session user
 			session.MapPut("/groups/{id}/messages/{messageId}/read", (HttpContext context, string id, string messageId) => WithGroup(context, id, (g, u) => {
 				MessageRecord message = g.Messages.FirstOrDefault(m => m.Id == messageId);

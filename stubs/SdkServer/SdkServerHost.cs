@@ -73,6 +73,7 @@ namespace SdkServer
 			Ads.Map(open, session);
 			Notifications.Map(open, session);
 			PlayStats.Map(open, session);
+			DirectMessages.Map(open, session);
 
 			app.StartAsync().GetAwaiter().GetResult();
 			string address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
@@ -102,14 +103,16 @@ namespace SdkServer
 		}
 
 		// {"<key>": [one page of items], "meta": {"current_page", "next_page" (null on the last), "total_count"}}
+		// for ?page and ?per_page (PerPage when not given)
 		public static IResult Page(HttpContext context, string key, IEnumerable<object> items)
 		{
 			List<object> all = items.ToList();
-			int page;
+			int page, perPage;
 			if (!int.TryParse(context.Request.Query["page"], out page) || page < 1) page = 1;
-			bool more = all.Count > page * PerPage;
+			if (!int.TryParse(context.Request.Query["per_page"], out perPage) || perPage < 1) perPage = PerPage;
+			bool more = all.Count > page * perPage;
 			return Results.Json(new Dictionary<string, object> {
-				{ key, all.Skip((page - 1) * PerPage).Take(PerPage).ToList() },
+				{ key, all.Skip((page - 1) * perPage).Take(perPage).ToList() },
 				{ "meta", new Dictionary<string, object> { { "current_page", page }, { "next_page", more ? page + 1 : (int?)null }, { "total_count", all.Count } } },
 			});
 		}

@@ -2,6 +2,7 @@
 // agreement, deleted resources and page views (the developer's apps are in Apps.cs).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -15,6 +16,13 @@ namespace SdkServer
 		public const bool EnableUserNameGeneration = true;
 
 		static readonly List<Dictionary<string, object>> sPageViews = new List<Dictionary<string, object>>();
+		static readonly List<(string type, string id, DateTime at)> sDeleted = new List<(string, string, DateTime)>();
+
+		// records a resource that the stand-in deleted ("video", "group", "group_message")
+		internal static void Deleted(string resourceType, string id)
+		{
+			lock (sDeleted) sDeleted.Add((resourceType, id, DateTime.UtcNow));
+		}
 
 		public static void Map(RouteGroupBuilder open, RouteGroupBuilder session)
 		{
@@ -28,7 +36,14 @@ namespace SdkServer
 			session.MapPut("/user_agreement/accept", (HttpContext context) => Answer(context, "accepted"));
 			session.MapPut("/user_agreement/decline", (HttpContext context) => Answer(context, "declined"));
 
-			session.MapGet("/deleted_resources", (HttpContext context) => SdkServerHost.Page(context, "deleted_resources", new object[0]));
+			// ?resource_type (all types for none) deleted ?since (a round-trip date; ever for none)
+			session.MapGet("/deleted_resources", (HttpContext context) => {
+				string type = context.Request.Query["resource_type"];
+				DateTime since;
+				if (!DateTime.TryParse(context.Request.Query["since"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out since)) since = DateTime.MinValue;
+				lock (sDeleted) return SdkServerHost.Page(context, "deleted_resources", sDeleted.Where(d => (string.IsNullOrEmpty(type) || d.type == type) && d.at >= since)
+					.Select(d => (object)new Dictionary<string, object> { { "id", d.id }, { "resource_type", d.type }, { "deleted_at", d.at.ToString("o") } }).ToList());
+			});
 
 			session.MapPost("/page_views", (HttpContext context) => {
 				if (string.IsNullOrEmpty(SdkServerHost.Form(context, "path"))) return Results.StatusCode(422);

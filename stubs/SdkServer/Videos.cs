@@ -55,6 +55,7 @@ namespace SdkServer
 					if (video == null) return Results.NotFound();
 					if (video.UserId != SdkServerHost.CurrentUser(context).Id) return Results.StatusCode(403);
 					sVideos.Remove(video);
+					Utility.Deleted("video", id);
 					return Results.Json(new Dictionary<string, object>());
 				}
 			});

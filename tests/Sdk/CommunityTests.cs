@@ -44,7 +44,9 @@ namespace Tests.Sdk
 			Assert.Equal(0u, Call<Video>(cb => Videos.UnlikeVideo(video.Id, cb)).Item1.LikeCount);
 			Assert.Equal(1u, Call<Video>(cb => Videos.IncrementVideoPlaybackCount(video.Id, cb)).Item1.PlaybackCount);
 
+			DateTime before = DateTime.Now;
 			Assert.Null(Call(cb => Videos.DeleteVideo(video.Id, cb)));
+			Assert.Equal(video.Id, Assert.Single(CallList<IList<DeletedResource>>(cb => FASUtility.GetDeletedResources(1, "video", before, cb)).Item1).Id);
 			Assert.Empty(CallList<IList<Video>>(cb => Videos.GetVideoList(1, title, cb)).Item1);
 			Assert.Equal(404, Call<Video>(cb => Videos.LikeVideo(video.Id, cb)).Item2.Code);
 		}
@@ -57,11 +59,13 @@ namespace Tests.Sdk
 			Apps.AddApp("eraser-bowling", "Eraser Bowling", "eraser-works");
 			Apps.AddApp("someone-else", "Other", "other-dev");
 			string thread = Apps.AddThread(appId, "Tips for hole 3");
+			string second = Apps.AddThread(appId, "Wind on hole 7");
 			string gameEvent = Apps.AddEvent(appId, "Spring cup");
 			Started();
 
 			Assert.Equal("AppSteroid", Call<App>(cb => FASApps.GetApp("", cb)).Item1.Name);
 			Assert.Contains(CallList<IList<Thread>>(cb => FASApps.GetThreadList(1, null, appId, cb)).Item1, t => t.Id == thread && t.Title == "Tips for hole 3");
+			Assert.Equal(second, Assert.Single(CallList<IList<Thread>>(cb => FASApps.GetThreadList(2, 1, appId, cb)).Item1).Id);	// one a page
 			Assert.Contains(CallList<IList<GameEvent>>(cb => FASApps.GetEventList(1, 10, "", cb)).Item1, e => e.Id == gameEvent);
 			var (apps, meta, error) = CallList<IList<App>>(cb => FASUtility.GetDeveloperAppList(1, cb));
 			Assert.Equal(new[] { appId, "eraser-bowling" }, apps.Select(a => a.Id).OrderBy(id => id));

@@ -25,18 +25,24 @@ namespace Tests.Sdk
 		// endPoint: another provisioning endpoint than the server stand-in
 		internal static void Fresh(string endPoint)
 		{
-			PlayerLoop.Reset();
 			PlayerPrefs.DeleteAll();
 			KeyValueDataStorageService.DeleteLocalDB();
 			TextCache.Clear();
+			NextStart();
+			if (Server == null) Server = SdkServerHost.Start();
+			FASConfig.Instance.provisioningEndPoint = endPoint ?? "https://" + Server + "/";
+		}
+
+		// the app's next start on the same device: a new scene and FAS, the device's data kept
+		protected static void NextStart()
+		{
+			PlayerLoop.Reset();
 			// FAS keeps its instance and provisioning state in statics for the app's life.
 			typeof(FAS).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			typeof(FAS).GetProperty("ProvisioningIsReday").SetValue(null, false);
 			FAS.Host = string.Empty;
 			FAS.initializeError = null;
 			FAS.OfficialUser = null;
-			if (Server == null) Server = SdkServerHost.Start();
-			FASConfig.Instance.provisioningEndPoint = endPoint ?? "https://" + Server + "/";
 		}
 
 		// FAS.Init() and frames until its start-up is through: logged in, stats sent (launch

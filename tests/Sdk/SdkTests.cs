@@ -42,6 +42,21 @@ namespace Tests.Sdk
 		}
 
 		[Fact]
+		public void DeleteAllSignedUpUsersLogsOutAndTheNextStartSignsUpAnew()
+		{
+			Started();
+			string deleted = FAS.CurrentUser.Id;
+			FASUser.DeleteAllSignedUpUsers();
+			Assert.Empty(FASUser.LoadSignedUpUsers());
+			Assert.False(FASUser.IsLoggedIn());
+			Assert.Null(FAS.CurrentUser);
+
+			NextStart();
+			Started();
+			Assert.NotEqual(deleted, Assert.Single(FASUser.LoadSignedUpUsers()).Id);
+		}
+
+		[Fact]
 		public void AccountGetAndPatch()
 		{
 			Started();

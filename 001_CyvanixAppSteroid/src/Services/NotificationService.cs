@@ -26,7 +26,13 @@ namespace Cyvanix.AppSteroid.Services
 			Register((NotificationRegistryInformation information, Error error) => callback(error));
 		}
 
+		// This device's earlier registration is removed first, so that the device keeps one.
 		public void Register(Action<NotificationRegistryInformation, Error> callback)
+		{
+			Unregister((Error error) => Post(callback));
+		}
+
+		private void Post(Action<NotificationRegistryInformation, Error> callback)
 		{
 			WWWForm form = new WWWForm();
 			form.AddField("platform", Application.platform == RuntimePlatform.IPhonePlayer ? "ios" : "android");
