@@ -78,7 +78,7 @@ public class OnlineProfile : MonoBehaviour
 	private bool IsEditLimited()
 	{
 		OnlineUserData my = sceneOnline.myData;
-		return onlineProfileUser.workName != my.name || onlineProfileUser.workAge != my.age || onlineProfileUser.subject != my.subject
+		return onlineProfileUser.workName != my.name || onlineProfileUser.gender != my.gender || onlineProfileUser.workAge != my.age || onlineProfileUser.subject != my.subject
 			|| onlineProfileUser.club != my.club || onlineProfileUser.address != my.address;
 	}
 
@@ -104,14 +104,15 @@ public class OnlineProfile : MonoBehaviour
 			return;
 		}
 		Interactable(false);
-		// The confirmation's OK calls Entry; a change of the limited items is confirmed first.
+		// The confirmation's OK calls Entry; a change of the limited items is confirmed first,
+		// and refused during their wait.
 		if (IsFirst())
 		{
 			sceneOnline.editableDialog.Show(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_FIRST_CHECK);
 		}
 		else if (IsEditLimited())
 		{
-			sceneOnline.editableDialog.Show(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_CHECK);
+			sceneOnline.editableDialog.Show(GetEditOkFlg() ? OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_CHECK : OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_NO);
 		}
 		else
 		{

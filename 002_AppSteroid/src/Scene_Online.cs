@@ -66,6 +66,9 @@ public class Scene_Online : MonoBehaviour
 		StateTypeBefore = STATE_TYPE.MAIN;
 		SingletonCustom<SceneManager>.Instance.AddNowLayerCloseCallBack( LayerEnd );
 
+		//最初から選択可の称号を開く
+		OnlineUserData.DefaultOpenAchieve();
+
 		//サーバーの状態を確認
 		accessDialog.Show( false );
 		SingletonCustom<NiftyNetwork>.Instance.CallTime( CallbackTime );

@@ -192,5 +192,44 @@ namespace Tests.Online
 			SetServer(1, (int)NiftyNetwork.SERVER_STATUS.STOP);
 			Assert.Equal(RESULT.SERVER_STOP, Call(cb => a.CallTime(cb)).result);
 		}
+
+		// The profile opened from the main screen in the 7 days after sign-up: a new name is refused
+		// with the wait's dialog; once the wait is over the same entry is confirmed and saved.
+		[Fact]
+		public void ProfileNameChangeWaitsForTheEditWait()
+		{
+			NiftyNetwork a = SignedUp("Aki");
+			Scene_Online online = OnlineScene();
+			online.enabled = false;					// no server check and main screen: the profile alone
+			online.myData.name = a.myData.userName;	// as the main screen's login leaves it
+			OnlineProfile profile = online.GetComponent<OnlineProfile>();
+			profile.Show();
+			Tests.Edit.EditWorld.Frames(0.2f);
+			GameObject.Find("textName").GetComponent<UnityEngine.UI.InputField>().text = "Ren";
+			PlayerLoop.RunFrame();
+			profile.SendMessage("ClickEntry");
+			Assert.Equal(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_NO, online.editableDialog.dialogType);
+
+			online.editableDialog.ClickHide();
+			a.myData.editableTime = a.GetClock().AddHours(-9);	// seven days on
+			profile.SendMessage("ClickEntry");
+			Assert.Equal(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_CHECK, online.editableDialog.dialogType);
+			online.editableDialog.SendMessage("ClickOk");
+			Tests.Edit.EditWorld.Frames(0.3f);
+			Assert.Equal("Ren", Find(new NCMBQuery<NCMBObject>("UserData"))[0][NiftyNetwork.FIELD_USER_NAME]);
+		}
+
+		// The first visit (server check, then the profile for sign-up) opens the titles selectable
+		// from the start: the form's title list holds 初心者.
+		[Fact]
+		public void FirstVisitOpensTheDefaultTitles()
+		{
+			Device();
+			Scene_Online online = OnlineScene();
+			Tests.Edit.EditWorld.Frames(0.5f);
+			online.GetComponent<OnlineProfileUser>().ShowAchieveList(0);
+			UnityEngine.UI.Text[] rows = GameObject.Find("OnlineAchieveList(Clone)").GetComponentsInChildren<UnityEngine.UI.Text>();
+			Assert.Contains("初心者", Array.ConvertAll(rows, t => t.text));
+		}
 	}
 }

@@ -1,10 +1,14 @@
 // Shared set-up for the online tests: an empty scene and NCMB store, the ServerData row an
 // operator creates, a "device" (a NiftyNetwork on its own GameObject, with fresh PlayerPrefs
-// ids), and a Call that ticks the player loop until NiftyNetwork calls back.
+// ids), a Call that ticks the player loop until NiftyNetwork calls back, and the online scene's
+// object for the screens' own handlers.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using NCMB;
+using Tests.Edit;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests.Online
@@ -69,6 +73,42 @@ namespace Tests.Online
 		{
 			obj.SaveAsync(null);
 			PlayerLoop.RunFrame();
+		}
+
+		// the online scene's object as its prefab wires it, for the device made first: Scene_Online,
+		// the main screen (its state is read each frame), the profile screen and form, the access
+		// and edit dialogs, one pen; other fields get blank objects. The title list and the pen are
+		// prefabs under an inactive holder; the list's rows go under the list.
+		protected static Scene_Online OnlineScene()
+		{
+			EditWorld.Managers();
+			Transform prefabs = EditWorld.Prefabs();
+			GameObject root = new GameObject("Scene_Online");
+			root.SetActive(false);
+			foreach (Type t in new[] { typeof(Scene_Online), typeof(OnlineMain), typeof(OnlineProfile), typeof(OnlineProfileUser), typeof(OnlineAccessDialog), typeof(OnlineEditableDialog), typeof(ClubListManager) })
+				root.AddComponent(t);
+			Button row = EditWorld.Go("Row", prefabs).AddComponent<Button>();
+			EditWorld.Go("Text", row.transform).AddComponent<Text>();
+			OnlineAchieveList list = EditWorld.Make<OnlineAchieveList>("OnlineAchieveList", prefabs, "rowPref", row);
+			EditWorld.Set(list, "listParent", list.transform);
+			EditWorld.Set(root.GetComponent<OnlineProfileUser>(), "onlineAchieveList", list);
+			EditWorld.Set(root.GetComponent<OnlineEditableDialog>(), "dialog", Array.ConvertAll(new int[6], i => new GameObject("Dialog")));
+			root.GetComponent<ClubListManager>().objList = new[] { EditWorld.Go("Pen", prefabs) };
+			root.GetComponent<ClubListManager>().objList[0].AddComponent<ClubScript>();
+			foreach (MonoBehaviour c in new List<MonoBehaviour>(root.GetComponents<MonoBehaviour>()) { list })
+				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+					Type t = f.FieldType;
+					if (f.GetValue(c) != null || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
+						continue;
+					if (t.Assembly == typeof(Scene_Online).Assembly) {
+						f.SetValue(c, root.GetComponent(t));
+						continue;
+					}
+					GameObject blank = new GameObject(f.Name);
+					f.SetValue(c, t == typeof(GameObject) ? blank : blank.GetComponent(t) ?? blank.AddComponent(t));
+				}
+			root.SetActive(true);
+			return root.GetComponent<Scene_Online>();
 		}
 	}
 }
