@@ -46,13 +46,9 @@ namespace Example
 			Console.WriteLine("saved data:");
 			if (FAS.Instance != null)
 				Console.WriteLine("  FasKeyValueData.json: signed-up SDK users on this device: " + FASUser.LoadSignedUpUsers().Count);
-			foreach (string line in File.ReadAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"))) {
-				// the stand-in's file: kind, key (base64), value, tab separated
-				string[] part = line.Split('\t');
-				string key = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(part[1]));
-				object value = part[0] == "i" ? PlayerPrefs.GetInt(key) : part[0] == "f" ? PlayerPrefs.GetFloat(key) : (object)PlayerPrefs.GetString(key);
-				Console.WriteLine("  PlayerPrefs " + key + " = " + value);
-			}
+			// the keys that the SDK's start writes
+			foreach (string key in new[] { "FASVersion", "FASLocale", "AppSteroidUUID", "FASEnvironment", "Cyvanix.AppSteroid.Host", "AccessToken", "ExpiresAt" })
+				Console.WriteLine("  PlayerPrefs " + key + " = " + PlayerPrefs.GetString(key));
 			SdkServerHost.Stop();
 			Directory.Delete(data, true);
 			return ok ? 0 : 1;

@@ -86,7 +86,10 @@ public class CourseEditData
         SCISSOR,		//はさみ
         DESKPAD,			//デスクパッド
         TAPE,
-        BLOCK, CARPET, BOOK	// EditPartsDrawerの配置判定だけが参照する種類 (パーツなし、ScalingHeightの範囲外)
+        // 以下はEditPartsDrawerの配置判定だけが参照する種類 (パーツなし、ScalingHeightの範囲外)
+        BLOCK,			//ブロック
+        CARPET,			//カーペット
+        BOOK			//本
 	}
 
 	/// <summary>

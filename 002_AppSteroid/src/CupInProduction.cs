@@ -59,7 +59,7 @@ public class CupInProduction : MonoBehaviour
 		cupInEffect[(int)_type].transform.parent = transform;
 		cupInEffect[(int)_type].PlayEffect( _score );
 		
-		// Caddie reactions and achievement counts run only in casual one-on-one, or over the
+		// Caddie reactions and achievement counts run only in single play, or over the
 		// network for player 0 alone, so the other player's cup-ins are not counted.
 		if ( GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.SINGLE
 		     || (GameSaveData.GetSelectGameMode() == GameSaveData.GameMode.NETWORK_PLAY && _playerNo == 0)

@@ -1,9 +1,64 @@
-// The partial classes below derive from MonoBehaviour directly and call IsActive() unqualified,
-// which needs an instance member; each forwards to TransformExtension.IsTopLayer.
-public partial class Scene_Title { bool IsActive() { return TransformExtension.IsTopLayer(this); } }
-public partial class Scene_ModeSelect { bool IsActive() { return TransformExtension.IsTopLayer(this); } }
-public partial class Scene_AreaSelect { bool IsActive() { return TransformExtension.IsTopLayer(this); } }
-public partial class Scene_EditMyListModeSelect { bool IsActive() { return TransformExtension.IsTopLayer(this); } }
-public partial class ResultManager { bool IsActive() { return TransformExtension.IsTopLayer(this); } }
-public partial class Pleasure_ResultManager { bool IsActive() { return TransformExtension.IsTopLayer(this); } }
-public partial class ResumePlayDialog { bool IsActive() { return TransformExtension.IsTopLayer(this); } }
+// MonoBehaviour を直接継承し、IsActive() を修飾なしで呼ぶクラスのレイヤー判定
+
+public partial class Scene_Title
+{
+	// このオブジェクトのレイヤーが最前面か
+	bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
+}
+
+public partial class Scene_ModeSelect
+{
+	// このオブジェクトのレイヤーが最前面か
+	bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
+}
+
+public partial class Scene_AreaSelect
+{
+	// このオブジェクトのレイヤーが最前面か
+	bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
+}
+
+public partial class Scene_EditMyListModeSelect
+{
+	// このオブジェクトのレイヤーが最前面か
+	bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
+}
+
+public partial class ResultManager
+{
+	// このオブジェクトのレイヤーが最前面か
+	bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
+}
+
+public partial class Pleasure_ResultManager
+{
+	// このオブジェクトのレイヤーが最前面か
+	bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
+}
+
+public partial class ResumePlayDialog
+{
+	// このオブジェクトのレイヤーが最前面か
+	bool IsActive()
+	{
+		return TransformExtension.IsActive( this );
+	}
+}

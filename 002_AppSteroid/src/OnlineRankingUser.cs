@@ -80,7 +80,7 @@ public class OnlineRankingUser : MonoBehaviour {
 
         textName.text = user.userName;
 
-		// Gender, subject, club and address each fall back to the first enum entry when the index
+		// Gender, subject, club and address each fall back to the first entry (0) when the index
 		// is past the end of its list.
 		if (OnlineUserData.GenderList.Length <= user.gender) {
 			user.gender = 0;

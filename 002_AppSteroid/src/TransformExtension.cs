@@ -171,11 +171,6 @@ public static class TransformExtension
 	/// </summary>
 	public static bool IsActive(this MonoBehaviour _mono)
 	{
-		return IsTopLayer(_mono);
-	}
-
-	public static bool IsTopLayer(object _owner)
-	{
-		return SingletonCustom<SceneManager>.Instance.GetNowLayerCloseCallBack().Target == _owner;
+		return SingletonCustom<SceneManager>.Instance.GetNowLayerCloseCallBack().Target == (object)_mono;
 	}
 }

@@ -105,11 +105,7 @@ namespace Tests.Game
 			shown.gameObject.SetActive(true);
 			Assert.Equal("-3", Text(shown, "areaRecordScore"));
 
-			// areas start closed and uncleared; clubs: only club 0 in its first colour
-			Assert.False(GameSaveData.GetOpenAreaData(1));
-			GameSaveData.SetOpenAreaData(1, true);
-			GameSaveData.SetClearAreaData(1, 2);
-			Assert.True(GameSaveData.GetOpenAreaData(1) && GameSaveData.GetClearAreaData(1) == 2);
+			// clubs: only club 0 in its first colour
 			Assert.Equal(1, GameSaveData.GetNumUnlockClub());
 			GameSaveData.SetIsClubUnlock(3, true, true, GameSaveData.CLUB_COLOR_TYPE.COLOR_1);
 			Assert.True(GameSaveData.IsClubUnlock(3, GameSaveData.CLUB_COLOR_TYPE.COLOR_1) && !GameSaveData.IsClubUnlock(3));

@@ -5,9 +5,7 @@
 // asleep under an inactive holder. Fields are set before Awake.
 using System;
 using System.Reflection;
-using TapjoyUnity;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 
 namespace Tests.Game
@@ -17,13 +15,11 @@ namespace Tests.Game
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		// an empty scene, a new device's save data, the SDK (that SceneManager starts) pointed at
-		// the server stand-in, no pause, no ad granted
+		// the server stand-in, no ad granted (SdkNet.Fresh), no pause
 		public static void Reset()
 		{
 			Tests.Sdk.SdkNet.Fresh(null);
 			StateBaseClass.SetPauseFlg(StateBaseClass.PAUSE_LEVEL.NONE);
-			Tapjoy.SetVideoAvailableForTest(false);
-			Advertisement.SetShowResultForTest(null);
 		}
 
 		static FieldInfo Field(Type t, string name)

@@ -1,5 +1,5 @@
 // Shared set-up for the SDK tests: an empty scene and a fresh device (no FAS instance, no
-// stored users, token or caches), the SDK server stand-in (started once), FASConfig's
+// stored users, token or caches, no ad granted), the SDK server stand-in (started once), FASConfig's
 // provisioning endpoint pointed at it, and Call helpers that tick the player loop until the
 // SDK calls back.
 using System;
@@ -28,6 +28,8 @@ namespace Tests.Sdk
 			PlayerPrefs.DeleteAll();
 			KeyValueDataStorageService.DeleteLocalDB();
 			TextCache.Clear();
+			TapjoyUnity.Tapjoy.SetVideoAvailableForTest(false);
+			UnityEngine.Advertisements.Advertisement.SetShowResultForTest(null);
 			NextStart();
 			if (Server == null) Server = SdkServerHost.Start();
 			FASConfig.Instance.provisioningEndPoint = endPoint ?? "https://" + Server + "/";
