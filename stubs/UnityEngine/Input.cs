@@ -42,5 +42,14 @@ namespace UnityEngine
 		}
 
 		public static void SetKeyDown(KeyCode key) { sKeyDownFrame[key] = Time.frameCount + 1; }
+
+		// PlayerLoop.Reset: frame numbers start again, so a press fed before must not show again
+		internal static void Reset()
+		{
+			sKeyDownFrame.Clear();
+			sMouseDown = false;
+			sMouseEdgeFrame = -1;
+			mousePosition = Vector3.zero;
+		}
 	}
 }

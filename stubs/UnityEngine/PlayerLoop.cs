@@ -34,11 +34,12 @@ namespace UnityEngine
 		}
 
 		// Destroys every object (OnDisable/OnDestroy are sent), drops coroutines and timers and
-		// resets Time. PlayerPrefs are kept.
+		// resets Time and Input. PlayerPrefs are kept.
 		public static void Reset()
 		{
 			SceneObjects.Clear();
 			Time.Reset();
+			Input.Reset();
 			Resources.ClearCache();
 		}
 	}
