@@ -26,7 +26,6 @@ namespace Cyvanix.AppSteroid
 		// the game's scene that the GUI (and the video sharing GUI) returns to
 		public static string ReturnSceneName = string.Empty;
 
-		public static Mode GuiMode { get; private set; }
 		public static Mode SelectedMode { get; private set; }
 		public static bool IsModal { get; private set; }
 
@@ -35,7 +34,6 @@ namespace Cyvanix.AppSteroid
 
 		public static void ShowGUI(Mode guiMode, string returnScene, Mode selected, bool isModal, Action onEnded)
 		{
-			GuiMode = guiMode;
 			SelectedMode = selected;
 			IsModal = isModal;
 			ReturnSceneName = returnScene;

@@ -912,7 +912,6 @@ public class AdManager : MonoBehaviour {
   /// \param placement placement
   public void HandlePlacementContentDismiss(TJPlacement placement){
     Debug.Log("C#: HandlePlacementContentDismiss");
-    if (placement.GetName() != TAPJOY_PLACEMENT_NAME) { return; }
 
     // コンテンツ表示部分が閉じた時に実行
     // 表示の準備フラグを解除

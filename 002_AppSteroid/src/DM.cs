@@ -33,21 +33,11 @@ public class DM : SingletonCustom<DM>
 		new string[]{ "閉じる" },
 		new string[]{ "はい", "いいえ" },
 	};
-	private const float DEF_DIALOG_SIZE_W = 630.0f;
-	private const float DEF_DIALOG_SIZE_H = 400.0f;
-	private const float DEF_CHAR_SIZE = 7.0f;
-	private const float DEF_BUTTON_CHAR_SIZE = 7.0f;
 
 	private bool mOpenFlg = false;
 	private string mDialogText;
 	private string[] mButtonText;
 	private Action[] mCallBack;
-	private bool mShowBackFade;
-	private Vector2 mDialogSize;
-	private float mCharSize;
-	private float mButtonCharSize;
-	private Vector2 mPos;
-	private Vector2 mPosRate;
 
 	public static string[] List( params string[] _list )
 	{
@@ -64,12 +54,6 @@ public class DM : SingletonCustom<DM>
 		mDialogText = string.Empty;
 		mButtonText = null;
 		mCallBack = new Action[0];
-		mShowBackFade = false;
-		mDialogSize = new Vector2( DEF_DIALOG_SIZE_W, DEF_DIALOG_SIZE_H );
-		mCharSize = DEF_CHAR_SIZE;
-		mButtonCharSize = DEF_BUTTON_CHAR_SIZE;
-		mPos = Vector2.zero;
-		mPosRate = new Vector2( 0.5f, 0.5f );
 		bool nonButton = false;
 
 		for( int i = 0; i + 1 < _args.Length; i += 2 )
@@ -80,16 +64,8 @@ public class DM : SingletonCustom<DM>
 			case PARAM_LIST.DIALOG_TEXT:		mDialogText = (string)value; break;
 			case PARAM_LIST.BUTTON_TEXT:		mButtonText = (string[])value; break;
 			case PARAM_LIST.CALL_BACK:			mCallBack = (Action[])value; break;
-			case PARAM_LIST.SHOW_BACK_FADE:		mShowBackFade = (bool)value; break;
-			case PARAM_LIST.DIALOG_SIZE_W:		mDialogSize.x = Convert.ToSingle( value ); break;
-			case PARAM_LIST.DIALOG_SIZE_H:		mDialogSize.y = Convert.ToSingle( value ); break;
-			case PARAM_LIST.CHAR_SIZE:			mCharSize = Convert.ToSingle( value ); break;
-			case PARAM_LIST.BUTTON_CHAR_SIZE:	mButtonCharSize = Convert.ToSingle( value ); break;
 			case PARAM_LIST.NON_BUTTON:			nonButton = true; break;
-			case PARAM_LIST.POS_X:				mPos.x = Convert.ToSingle( value ); break;
-			case PARAM_LIST.POS_Y:				mPos.y = Convert.ToSingle( value ); break;
-			case PARAM_LIST.POS_W:				mPosRate.x = Convert.ToSingle( value ); break;
-			case PARAM_LIST.POS_H:				mPosRate.y = Convert.ToSingle( value ); break;
+			// 背景フェード・サイズ・文字サイズ・位置は受け取るだけ(見た目は作らない)
 			}
 		}
 		if( nonButton )

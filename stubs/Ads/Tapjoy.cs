@@ -1,4 +1,4 @@
-// Stand-in for the Tapjoy SDK (TapjoyUnity: Tapjoy, TJPlacement, TJActionRequest): never connects, placements have no content, no currency. Only tests call SetVideoAvailableForTest.
+// Stand-in for the Tapjoy SDK (TapjoyUnity: Tapjoy, TJPlacement, TJActionRequest): never connects, placements have no content, no currency. Only tests call SetVideoAvailableForTest and EarnCurrencyForTest.
 using System;
 
 namespace TapjoyUnity
@@ -23,12 +23,19 @@ namespace TapjoyUnity
 		// there is no network here: no connection is made and no event follows
 		public static void Connect() { }
 
-		// test only: connects, and placements then report a video that plays to its end once per request
+		// test only: connects, and placements then have content once per request; the video plays to its end
 		public static void SetVideoAvailableForTest(bool _available)
 		{
 			sVideoAvailable = _available;
 			if (_available && OnConnectSuccess != null)
 				OnConnectSuccess();
+		}
+
+		// test only: the user earned currency (as after an offer wall), reported at once
+		public static void EarnCurrencyForTest(string _currencyName, int _amount)
+		{
+			if (OnEarnedCurrency != null)
+				OnEarnedCurrency(_currencyName, _amount);
 		}
 
 		internal static void PlayVideo()
@@ -47,6 +54,9 @@ namespace TapjoyUnity
 		public static event Action<TJPlacement> OnContentDismiss;
 		public static event Action<TJPlacement, TJActionRequest, string> OnPurchaseRequest;
 		public static event Action<TJPlacement, TJActionRequest, string, int> OnRewardRequest;
+
+		// the placement set up as Tapjoy's video (Direct Play); any other, such as the offer wall, shows no video
+		const string VIDEO_PLACEMENT = "DirectPlay";
 
 		readonly string mName;
 		bool mContentAvailable;
@@ -78,7 +88,8 @@ namespace TapjoyUnity
 				return;
 			mContentAvailable = false;
 			if (OnContentShow != null) OnContentShow(this);
-			Tapjoy.PlayVideo();
+			if (mName == VIDEO_PLACEMENT)
+				Tapjoy.PlayVideo();
 			if (OnContentDismiss != null) OnContentDismiss(this);
 		}
 	}

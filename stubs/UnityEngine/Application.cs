@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application: the Android player's platform values; data folders under
-// the temp folder (or UNITY_PERSISTENT_DATA_PATH); OpenURL, Quit and LoadLevel only record the call;
+// the temp folder (or UNITY_PERSISTENT_DATA_PATH); OpenURL, Quit and LoadLevel do nothing;
 // CaptureScreenshot writes a blank PNG.
 using System;
 using System.IO;
@@ -34,10 +34,6 @@ namespace UnityEngine
 			0x00, 0x05, 0x00, 0x01, 0x7A, 0x5E, 0xAB, 0x3F, 0x00, 0x00, 0x00, 0x00, 0x49, 0x45, 0x4E, 0x44,
 			0xAE, 0x42, 0x60, 0x82 };
 
-		internal static string sLastOpenedURL;
-		internal static bool sQuitRequested;
-		internal static string sLoadedLevel;
-
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		public static bool isEditor { get { return false; } }
@@ -61,11 +57,11 @@ namespace UnityEngine
 
 		public static string temporaryCachePath { get { return DataFolder("cache"); } }
 
-		public static void OpenURL(string url) { sLastOpenedURL = url; }
+		public static void OpenURL(string url) { }
 
-		public static void Quit() { sQuitRequested = true; }
+		public static void Quit() { }
 
-		public static void LoadLevel(string name) { sLoadedLevel = name; }
+		public static void LoadLevel(string name) { }
 
 		// a relative file name is written under persistentDataPath, as on the device
 		public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 0); }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Debug: the log. Errors and exceptions always go to Console.Error;
-// Log and LogWarning only when the environment variable UNITY_LOG is 1 (keeps test output short).
+// Log only when the environment variable UNITY_LOG is 1 (keeps test output short).
 using System;
 
 namespace UnityEngine
@@ -19,18 +19,8 @@ namespace UnityEngine
 
 		public static void Log(object message) { Write("", message, false); }
 
-		public static void Log(object message, Object context) { Write("", message, false); }
-
-		public static void LogWarning(object message) { Write("Warning: ", message, false); }
-
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message, false); }
-
 		public static void LogError(object message) { Write("Error: ", message, true); }
 
-		public static void LogError(object message, Object context) { Write("Error: ", message, true); }
-
 		public static void LogException(Exception exception) { Write("Exception: ", exception, true); }
-
-		public static void LogException(Exception exception, Object context) { Write("Exception: ", exception, true); }
 	}
 }

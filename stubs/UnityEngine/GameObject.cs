@@ -68,8 +68,6 @@ namespace UnityEngine
 			SceneObjects.RefreshActive(this);
 		}
 
-		public bool CompareTag(string tag) { return mTag == tag; }
-
 		// ---- components ----
 
 		internal void AttachComponent(Component c)
@@ -156,15 +154,6 @@ namespace UnityEngine
 			return c == null ? default(T) : (T)(object)c;
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			var list = new List<Component>();
-			foreach (Component c in mComponents)
-				if (type.IsInstanceOfType(c) && !c.mDestroyed)
-					list.Add(c);
-			return list.ToArray();
-		}
-
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -203,24 +192,7 @@ namespace UnityEngine
 				CollectInChildren(child, includeInactive, list);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = mTransform; t != null; t = t.mParent)
-			{
-				if (!t.gameObject.IsActiveInTree())
-					continue;
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null)
-					return c;
-			}
-			return default(T);
-		}
-
 		// ---- messages ----
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 

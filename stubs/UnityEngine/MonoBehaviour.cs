@@ -72,19 +72,6 @@ namespace UnityEngine
 					co.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in SceneObjects.sCoroutines)
-				if (ReferenceEquals(co.mOwner, this) && co.mRoutine == routine)
-					co.Stop();
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && ReferenceEquals(routine.mOwner, this))
-				routine.Stop();
-		}
-
 		// ---- Invoke ----
 
 		public void Invoke(string methodName, float time)
@@ -123,28 +110,10 @@ namespace UnityEngine
 				if (ReferenceEquals(e.mOwner, this) && e.mName == methodName)
 					e.mCancelled = true;
 		}
-
-		public bool IsInvoking()
-		{
-			foreach (var e in SceneObjects.sInvokes)
-				if (ReferenceEquals(e.mOwner, this) && !e.mCancelled)
-					return true;
-			return false;
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			foreach (var e in SceneObjects.sInvokes)
-				if (ReferenceEquals(e.mOwner, this) && !e.mCancelled && e.mName == methodName)
-					return true;
-			return false;
-		}
-
 	}
 
 	public class UnityException : Exception
 	{
-		public UnityException() { }
 		public UnityException(string message) : base(message) { }
 	}
 

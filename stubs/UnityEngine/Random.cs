@@ -4,17 +4,9 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random sRandom = new System.Random();
-		static int sSeed;
-
-		public static int seed
-		{
-			get { return sSeed; }
-			set { InitState(value); }
-		}
 
 		public static void InitState(int seed)
 		{
-			sSeed = seed;
 			sRandom = new System.Random(seed);
 		}
 

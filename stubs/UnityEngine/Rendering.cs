@@ -73,8 +73,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		public Shader() { }
-
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object

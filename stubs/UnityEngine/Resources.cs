@@ -64,11 +64,6 @@ namespace UnityEngine
 			return new ResourceRequest { mAsset = Load(path, typeof(T)) };
 		}
 
-		public static ResourceRequest LoadAsync(string path)
-		{
-			return new ResourceRequest { mAsset = Load(path, typeof(Object)) };
-		}
-
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
 		internal static void ClearCache() { sCache.Clear(); }

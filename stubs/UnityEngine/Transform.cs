@@ -163,17 +163,11 @@ namespace UnityEngine
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 right { get { return rotation * Vector3.right; } }
-
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-
 		public Vector3 TransformPoint(Vector3 position)
 		{
 			Vector3 p = mLocalPosition + mLocalRotation * Vector3.Scale(mLocalScale, position);
 			return mParent == null ? p : mParent.TransformPoint(p);
 		}
-
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
@@ -181,8 +175,6 @@ namespace UnityEngine
 			p = Quaternion.Inverse(mLocalRotation) * (p - mLocalPosition);
 			return new Vector3(Div(p.x, mLocalScale.x), Div(p.y, mLocalScale.y), Div(p.z, mLocalScale.z));
 		}
-
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
@@ -199,8 +191,6 @@ namespace UnityEngine
 		}
 
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 

@@ -21,16 +21,6 @@ namespace UnityEngine
 			exchange = new WebExchange(url, null, null);
 		}
 
-		public WWW(string url, WWWForm form)
-		{
-			exchange = new WebExchange(url, form.data, form.headers);
-		}
-
-		public WWW(string url, byte[] postData)
-		{
-			exchange = new WebExchange(url, postData, null);
-		}
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			exchange = new WebExchange(url, postData, headers);

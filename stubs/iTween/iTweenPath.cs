@@ -18,9 +18,7 @@ public class iTweenPath : MonoBehaviour
 
 	void OnDisable() { sPaths.Remove(this); }
 
-	// the nodes of the enabled path of that name (names match without regard to case), or null
-	public static Vector3[] GetPath(string _name) { return GetPath(_name, Vector3.zero); }
-
+	// the nodes of the enabled path of that name (names match without regard to case) plus _offset, or null
 	public static Vector3[] GetPath(string _name, Vector3 _offset)
 	{
 		foreach (iTweenPath path in sPaths)

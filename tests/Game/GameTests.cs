@@ -456,6 +456,10 @@ namespace Tests.Game
 			Assert.Equal(AdManager.POINT_VIDEO_AD + "Pt", Text(PointGetProduction.Instance, "getPoint"));
 			string saved = File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"));
 			Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("HAVE_POINT")) + "\t" + AdManager.POINT_VIDEO_AD, saved);
+
+			Tapjoy.EarnCurrencyForTest("points", 30);	// the offer wall's payout, taken up by the open dialog
+			W.Frames(60);
+			Assert.Equal(AdManager.POINT_VIDEO_AD + 30, GameSaveData.GetHavePoint());
 		}
 
 		[Fact]

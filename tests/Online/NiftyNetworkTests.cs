@@ -207,14 +207,14 @@ namespace Tests.Online
 			Tests.Edit.EditWorld.Frames(0.2f);
 			GameObject.Find("textName").GetComponent<UnityEngine.UI.InputField>().text = "Ren";
 			PlayerLoop.RunFrame();
-			profile.SendMessage("ClickEntry");
+			profile.gameObject.SendMessage("ClickEntry", SendMessageOptions.RequireReceiver);
 			Assert.Equal(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_NO, online.editableDialog.dialogType);
 
 			online.editableDialog.ClickHide();
 			a.myData.editableTime = a.GetClock().AddHours(-9);	// seven days on
-			profile.SendMessage("ClickEntry");
+			profile.gameObject.SendMessage("ClickEntry", SendMessageOptions.RequireReceiver);
 			Assert.Equal(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_CHECK, online.editableDialog.dialogType);
-			online.editableDialog.SendMessage("ClickOk");
+			online.editableDialog.gameObject.SendMessage("ClickOk", SendMessageOptions.RequireReceiver);
 			Tests.Edit.EditWorld.Frames(0.3f);
 			Assert.Equal("Ren", Find(new NCMBQuery<NCMBObject>("UserData"))[0][NiftyNetwork.FIELD_USER_NAME]);
 		}
