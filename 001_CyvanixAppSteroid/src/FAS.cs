@@ -350,9 +350,9 @@ namespace Cyvanix.AppSteroid
 
             FASUtility.GetAppPreference(FASConfig.Instance.appId, (AppPreference appPreference, Error error) =>
             {
-                // A failure is retried only while no preference is loaded yet. Once one exists,
-                // the else branch runs even when error is set.
-                if (error != null && AppPreference == null)
+                // A failure is retried with the back-off and keeps the loaded preference; only a
+                // success replaces it.
+                if (error != null)
                 {
                     StartCoroutine(GetAppPreference(Mathf.Min(256f, waitTime != 0f ? waitTime * 2f : 1f)));
                 }

@@ -3,9 +3,12 @@
 // the NG word filter), then the error paths.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Cyvanix.AppSteroid;
 using Cyvanix.AppSteroid.Models;
 using Cyvanix.AppSteroid.Util;
+using SdkServer;
+using UnityEngine;
 using Xunit;
 
 namespace Tests.Sdk
@@ -54,6 +57,30 @@ namespace Tests.Sdk
 			Assert.Equal("Hanako", FAS.CurrentUser.Name);
 			Assert.Equal("likes golf", Call<User>(cb => FASUser.GetAccount(cb)).Item1.Description);
 			Assert.Equal("Hanako", Call<User>(cb => FASUser.GetAccountFromCache(cb)).Item1.Name);
+		}
+
+		[Fact]
+		public void APreferenceRequestThatFailsOnResumeIsRetriedUntilTheServerAnswers()
+		{
+			Started();
+			AppPreference loaded = FAS.AppPreference;
+			int port = new Uri("https://" + Server).Port;
+			TextWriter console = Console.Error;
+			var log = new StringWriter();
+			Console.SetError(log);
+			try {
+				SdkServerHost.Stop();
+				FAS.Instance.gameObject.SendMessage("OnApplicationPause", false, SendMessageOptions.RequireReceiver);
+				RunUntil(() => false, 120);	// the request fails, and again after 1 s
+			} finally {
+				Console.SetError(console);
+				SdkServerHost.Start(port);
+			}
+			Assert.DoesNotContain("Exception", log.ToString());
+			Assert.Same(loaded, FAS.AppPreference);
+
+			Assert.True(RunUntil(() => FAS.AppPreference != loaded));
+			Assert.True(FASUser.IsLoggedIn());
 		}
 
 		[Fact]
