@@ -1412,8 +1412,8 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 						AccessEnd( RESULT.OLD_VERSION );
 						return;
 					}
-					//---お知らせ
-					if( returnData.serverData.status == SERVER_STATUS.INFO ){
+					//---お知らせ（時刻だけの通信で終わる。登録・ログインはそのまま続ける）
+					if( returnData.serverData.status == SERVER_STATUS.INFO && AccessQueue.Count == 1 ){
 						AccessSuspend();
 						AccessEnd( RESULT.SERVER_INFO );
 						return;
@@ -1732,25 +1732,25 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 					for( int i = 0; i < userDataList.Count; i++ ){
 						for( int a = 0; a < NetworkFieldList.AddressList.GetLength( 0 ); a++ ){
 							if( userDataList[i].address == a ){
-								obj[NetworkFieldList.AddressList[a,NetworkFieldList.FIELD]] = plusPoint;
+								obj[NetworkFieldList.AddressList[a,NetworkFieldList.FIELD]] = ( i == 0 ? 0 : Convert.ToInt32( obj[NetworkFieldList.AddressList[a,NetworkFieldList.FIELD]] ) ) + plusPoint;
 							}
-							else{
+							else if( i == 0 ){
 								obj[NetworkFieldList.AddressList[a,NetworkFieldList.FIELD]] = 0;
 							}
 						}
 						for( int a = 0; a < NetworkFieldList.SubjectList.GetLength( 0 ); a++ ){
 							if( userDataList[i].subject == a ){
-								obj[NetworkFieldList.SubjectList[a,NetworkFieldList.FIELD]] = plusPoint;
+								obj[NetworkFieldList.SubjectList[a,NetworkFieldList.FIELD]] = ( i == 0 ? 0 : Convert.ToInt32( obj[NetworkFieldList.SubjectList[a,NetworkFieldList.FIELD]] ) ) + plusPoint;
 							}
-							else{
+							else if( i == 0 ){
 								obj[NetworkFieldList.SubjectList[a,NetworkFieldList.FIELD]] = 0;
 							}
 						}
 						for( int a = 0; a < NetworkFieldList.ClubList.GetLength( 0 ); a++ ){
 							if( userDataList[i].club == a ){
-								obj[NetworkFieldList.ClubList[a,NetworkFieldList.FIELD]] = plusPoint;
+								obj[NetworkFieldList.ClubList[a,NetworkFieldList.FIELD]] = ( i == 0 ? 0 : Convert.ToInt32( obj[NetworkFieldList.ClubList[a,NetworkFieldList.FIELD]] ) ) + plusPoint;
 							}
-							else{
+							else if( i == 0 ){
 								obj[NetworkFieldList.ClubList[a,NetworkFieldList.FIELD]] = 0;
 							}
 						}

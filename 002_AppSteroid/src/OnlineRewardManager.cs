@@ -47,6 +47,18 @@ public class OnlineRewardManager : MonoBehaviour {
 	// 報酬ダイアログ表示
 	public void ShowRewardDialog()
 	{
+		mRewardDialog.SetActive (true);
+		// The open grows from 0.01, the scale that CloseDialog shrinks to.
+		CalcManager.mCalcVector3.x = CalcManager.mCalcVector3.y = 0.01f;
+		CalcManager.mCalcVector3.z = 1f;
+		mRewardDialog.transform.localScale = CalcManager.mCalcVector3;
+		iTween.ScaleTo (mRewardDialog, iTween.Hash (
+			iTween.PARAM_LIST.X, 1.0f,
+			iTween.PARAM_LIST.Y, 1.0f,
+			iTween.PARAM_LIST.TIME, DIALOG_SCALE_TIME,
+			iTween.PARAM_LIST.EASE_TYPE, iTween.EaseType.easeOutQuad
+		));
+		mBackBlock.SetActive (true);
 	}
 
 

@@ -789,13 +789,16 @@ public class Scene_EditModeSelect : MonoBehaviourExtension
 		layoutChooseId.SetActive(false);
 
 		// Resets the shared play settings to one human stroke player with no CPU before any mode
-		// is started from here.
+		// is started from here. The club is kept when it was just chosen on the club screen.
 		GameSaveData.SetMemberNum(1);
 		GameSaveData.SetPlayerNum(1);
 		GameSaveData.SetCpuNum(0);
 		GameSaveData.SetSelectPlayMode(GameSaveData.PlayMode.STROKE);
 		GameSaveData.SetSelectAreaNo(0);
-		GameSaveData.SetSelectClubNo(0, GameSaveData.CLUB_COLOR_TYPE.COLOR_0, -1);
+		if(!SingletonCustom<SceneManager>.Instance.CheckPrevScene(SceneManager.SceneType.CLUB_SELECT))
+		{
+			GameSaveData.SetSelectClubNo(0, GameSaveData.CLUB_COLOR_TYPE.COLOR_0, -1);
+		}
 		GameSaveData.SetPlayCourseKind(GameSaveData.CourseKind.Edit);
 
 		PlayerPrefs.Save();

@@ -46,12 +46,12 @@ namespace Tests.Edit
 		}
 
 		// SceneManager only for its layer stack (disabled: its Start would load the title scene),
-		// AudioManager with the sound off (no clips here), DM
+		// AudioManager with the sound off, DM
 		public static void Managers()
 		{
 			new GameObject("SceneManager").AddComponent<SceneManager>().enabled = false;
 			PlayerPrefs.SetInt(AudioManager.PREF_SE_FLG, 0);
-			Make<AudioManager>("AudioManager", null, "arrayBgmName", new string[0], "arraySeName", new string[0]);
+			Tests.Game.GameWorld.Audio();
 			new GameObject("DM").AddComponent<DM>();
 		}
 

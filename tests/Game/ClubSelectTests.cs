@@ -89,5 +89,31 @@ namespace Tests.Game
 			Assert.Equal(new[] { 3, 0 }, new[] { GameSaveData.GetSelectClubNo(0), GameSaveData.GetSelectClubNo(1) });
 			Assert.Equal(new[] { COLOR.COLOR_1, COLOR.COLOR_0 }, new[] { GameSaveData.GetSelectClubColor(0), GameSaveData.GetSelectClubColor(1) });
 		}
+
+		// the edit menu's club button: the club chosen there is still saved when the menu is back
+		[Fact]
+		public void TheClubChosenFromTheEditMenuIsKept()
+		{
+			SceneManager scene = W.Root();
+			GameSaveData.SetIsClubUnlock(3, true);
+			GameSaveData.SetEditHelpDialog("EditModeSelect", true);		// its help was seen
+			NCMB.NCMBStore.Clear();
+			Tests.Online.OnlineNet.SetServer(1, 0);							// the row that the menu's time check reads
+			scene.NextScene(SceneManager.SceneType.EDIT_MODE_SELECT);
+			Transform prefabs = new GameObject("Prefabs").transform;
+			prefabs.gameObject.SetActive(false);
+			Scene_EditModeSelect menu = Enter<Scene_EditModeSelect>(scene, SceneManager.SceneType.EDIT_MODE_SELECT, "arrayStaminaSp", System.Array.ConvertAll(new int[5], i => W.Make<tk2dSprite>("Stamina")),
+				"challengeRanking", W.Make<ChallengeRanking>("ChallengeRanking", prefabs), "editMyList", W.Make<EditMyList>("EditMyList", prefabs));
+			menu.ClickClubSelectButton();
+			ClubListManager clubs = Clubs();
+			ClubSelectManager shown = W.Make<ClubSelectManager>("ClubSelectManager", null, "clubListManager", clubs);
+			Scene_ClubSelect select = Enter<Scene_ClubSelect>(scene, SceneManager.SceneType.CLUB_SELECT, "clubListManager", clubs, "clubSelectManager", shown);
+			W.Get<ClubSelectButton[]>(select, "mClubButton")[3].Button().Click();
+			select.ClickDecisionButton();
+			W.Until(() => scene.CheckNowScene(SceneManager.SceneType.EDIT_MODE_SELECT) && !scene.GetFadeFlg());
+
+			Assert.True(menu.isActiveAndEnabled);
+			Assert.Equal(3, GameSaveData.GetSelectClubNo());
+		}
 	}
 }

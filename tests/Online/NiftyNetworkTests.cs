@@ -86,6 +86,19 @@ namespace Tests.Online
 			Assert.Equal(new[] { "old" }, Array.ConvertAll(yesterday, u => u.userId));
 		}
 
+		// the day's first battle is a draw: the new row counts both players (same subject and club)
+		[Fact]
+		public void ADrawAsTheDaysFirstBattleCountsBothPlayersInTheProfileRanking()
+		{
+			SignedUp("Bo", 3);
+			NiftyNetwork a = SignedUp("Aki", 12);
+			Call(cb => a.CallFindRival(cb));
+			Call(cb => a.CallBattleResult(NiftyNetwork.BATTLE_RESULT.DRAW, cb));
+
+			NiftyNetwork.ReturnData.ProfileRanking profile = Call(cb => a.CallGetProfileRanking(cb)).profileRanking;
+			Assert.Equal((2, 2, 2), (profile.addressRankAll, profile.subjectRankAll, profile.clubRankAll));
+		}
+
 		[Fact]
 		public void CourseUploadSearchChooseFavouriteAndResult()
 		{
@@ -230,6 +243,45 @@ namespace Tests.Online
 			online.GetComponent<OnlineProfileUser>().ShowAchieveList(0);
 			UnityEngine.UI.Text[] rows = GameObject.Find("OnlineAchieveList(Clone)").GetComponentsInChildren<UnityEngine.UI.Text>();
 			Assert.Contains("初心者", Array.ConvertAll(rows, t => t.text));
+		}
+
+		// A server notice at the online start: its button goes on to the main screen, whose
+		// log-in loads the signed-up user.
+		[Fact]
+		public void TheServerNoticeButtonGoesOnToTheMainScreenWithTheUser()
+		{
+			UnityEngine.Object.DestroyImmediate(SignedUp("Aki").gameObject);
+			Device(false);			// the next start: prefs kept, no user loaded yet
+			SetServer(1, (int)NiftyNetwork.SERVER_STATUS.INFO);
+			Scene_Online online = OnlineScene();
+			Tests.Edit.EditWorld.Frames(1.5f);
+			OnlineServerDialog notice = online.GetComponent<OnlineServerDialog>();
+			Assert.Equal(OnlineServerDialog.DIALOG_TYPE.SERVER_MESSAGE, notice.dialogType);
+
+			notice.ToStart();
+			Tests.Edit.EditWorld.Frames(1.5f);
+			Assert.Equal("Aki", online.myData.name);
+		}
+
+		// The battle result closed at the tenth win opens the win reward dialog: grown to full size
+		// over the back block.
+		[Fact]
+		public void ClosingTheTenthWinsResultOpensTheRewardDialog()
+		{
+			Device();
+			Scene_Online online = OnlineScene();
+			online.enabled = false;			// no server check: the dialogs alone
+			online.myData.win = 10;			// as the main screen's log-in leaves it
+			OnlineRewardManager reward = online.GetComponent<OnlineRewardManager>();
+			GameObject dialog = Tests.Game.GameWorld.Get<GameObject>(reward, "mRewardDialog");
+			GameObject block = Tests.Game.GameWorld.Get<GameObject>(reward, "mBackBlock");
+			dialog.SetActive(false);
+			block.SetActive(false);
+
+			online.battleDialog.ClickHide();
+			Tests.Edit.EditWorld.Frames(0.3f);
+			Assert.True(dialog.activeSelf && block.activeSelf);
+			Assert.Equal(Vector3.one, dialog.transform.localScale);
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace Tests.Online
 		}
 
 		// the ServerData row as the operator keeps it (one row)
-		protected static void SetServer(int version, int status)
+		internal static void SetServer(int version, int status)
 		{
 			List<NCMBObject> rows = Find(new NCMBQuery<NCMBObject>("ServerData"));
 			NCMBObject row = rows.Count > 0 ? rows[0] : new NCMBObject("ServerData");
@@ -76,28 +76,32 @@ namespace Tests.Online
 		}
 
 		// the online scene's object as its prefab wires it, for the device made first: Scene_Online,
-		// the main screen (its state is read each frame), the profile screen and form, the access
-		// and edit dialogs, one pen; other fields get blank objects. The title list and the pen are
-		// prefabs under an inactive holder; the list's rows go under the list.
+		// the main screen (its state is read each frame) with its map and user panel, the profile
+		// screen and form, the access, edit, server, help and battle dialogs, the win reward, two
+		// pens; other fields get blank objects. The title list and the pens are prefabs under an
+		// inactive holder; the list's rows go under the list.
 		protected static Scene_Online OnlineScene()
 		{
 			EditWorld.Managers();
 			Transform prefabs = EditWorld.Prefabs();
 			GameObject root = new GameObject("Scene_Online");
 			root.SetActive(false);
-			foreach (Type t in new[] { typeof(Scene_Online), typeof(OnlineMain), typeof(OnlineProfile), typeof(OnlineProfileUser), typeof(OnlineAccessDialog), typeof(OnlineEditableDialog), typeof(ClubListManager) })
+			foreach (Type t in new[] { typeof(Scene_Online), typeof(OnlineMain), typeof(OnlineProfile), typeof(OnlineProfileUser), typeof(OnlineAccessDialog), typeof(OnlineEditableDialog), typeof(ClubListManager),
+				typeof(OnlineServerDialog), typeof(OnlineJapan), typeof(OnlineUser), typeof(OnlineHelpDialog), typeof(OnlineBattleDialog), typeof(OnlineRewardManager) })
 				root.AddComponent(t);
 			Button row = EditWorld.Go("Row", prefabs).AddComponent<Button>();
 			EditWorld.Go("Text", row.transform).AddComponent<Text>();
 			OnlineAchieveList list = EditWorld.Make<OnlineAchieveList>("OnlineAchieveList", prefabs, "rowPref", row);
 			EditWorld.Set(list, "listParent", list.transform);
 			EditWorld.Set(root.GetComponent<OnlineProfileUser>(), "onlineAchieveList", list);
-			EditWorld.Set(root.GetComponent<OnlineEditableDialog>(), "dialog", Array.ConvertAll(new int[6], i => new GameObject("Dialog")));
-			root.GetComponent<ClubListManager>().objList = new[] { EditWorld.Go("Pen", prefabs) };
-			root.GetComponent<ClubListManager>().objList[0].AddComponent<ClubScript>();
+			root.GetComponent<ClubListManager>().objList = Array.ConvertAll(new int[2], i => EditWorld.Go("Pen", prefabs));
+			foreach (GameObject pen in root.GetComponent<ClubListManager>().objList)
+				pen.AddComponent<ClubScript>();
 			foreach (MonoBehaviour c in new List<MonoBehaviour>(root.GetComponents<MonoBehaviour>()) { list })
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 					Type t = f.FieldType;
+					if (f.Name == "dialog" && t == typeof(GameObject[]) && f.GetValue(c) == null)
+						f.SetValue(c, Array.ConvertAll(new int[6], i => new GameObject("Dialog")));	// a panel for each dialog type
 					if (f.GetValue(c) != null || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
 						continue;
 					if (t.Assembly == typeof(Scene_Online).Assembly) {
