@@ -323,9 +323,9 @@ namespace Cyvanix.AppSteroid.Services
 			snippetStatus.Add("status", status);
 			string snippetStatusString = Json.Serialize(snippetStatus);
 
-			// The metadata JSON is percent-escaped and then ASCII-encoded, so non-ASCII titles
-			// survive the ASCII step.
-			form.AddBinaryData("snippet", System.Text.Encoding.ASCII.GetBytes(Uri.EscapeDataString(snippetStatusString)), null, "application/json");
+			// The metadata JSON is sent as UTF-8 bytes, so non-ASCII titles
+			// are kept intact.
+			form.AddBinaryData("snippet", System.Text.Encoding.UTF8.GetBytes(snippetStatusString), null, "application/json");
 			form.AddBinaryData("file", File.ReadAllBytes(videoFilePath), Path.GetFileName(videoFilePath), "video/*");
 
 			// The form's own headers, including the multipart content type and boundary, must be
