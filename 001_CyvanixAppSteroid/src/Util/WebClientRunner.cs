@@ -211,7 +211,7 @@ namespace Cyvanix.AppSteroid.Util
 
                     wcr.isDone = true;
                 };
-                client.UploadStringAsync(new Uri(request.Url), WWW.UnEscapeURL(System.Text.Encoding.UTF8.GetString(request.Data)));
+                client.UploadStringAsync(new Uri(request.Url), System.Text.Encoding.UTF8.GetString(request.Data));
             }
             catch (System.Exception e)
             {
