@@ -228,9 +228,8 @@ namespace Cyvanix.AppSteroid.Util
             {
                 return null;
             }
-            // Only CRLF counts as a line break here. In a file saved with bare LF line endings the
-            // whole file becomes one word.
-            string[] sep = new string[] { "\r\n" };
+            // Both CRLF and bare LF count as line breaks here.
+            string[] sep = new string[] { "\r\n", "\n" };
             return listObject.text.Split(sep, StringSplitOptions.None);
         }
 
