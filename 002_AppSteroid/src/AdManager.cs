@@ -674,6 +674,7 @@ public class AdManager : MonoBehaviour {
     if (!IsAdActive()) { return false; }
     // MaioBridge is reached through AndroidJavaClass, so maio is reached only through Android Java
     // classes.
+    if (Application.platform != RuntimePlatform.Android) { return false; }
     AndroidJavaClass cs = new AndroidJavaClass ("maiounitysample.maiounitylibrary.MaioBridge");
     return cs.CallStatic<bool> ("canShow");
   }
@@ -708,12 +709,14 @@ public class AdManager : MonoBehaviour {
   }
   //! maioのテストバージョン
   public void SetMaioAdTestMode(bool adTestMode) {
+    if (Application.platform != RuntimePlatform.Android) { return; }
     AndroidJavaClass cs = new AndroidJavaClass ("maiounitysample.maiounitylibrary.MaioBridge");
     cs.CallStatic ("setAdTestMode", adTestMode);
   }
   //! maio 初期化
   public void InitMaio(string mediaId, string gameName) {
     if (!IsAdActive()) { return; }
+    if (Application.platform != RuntimePlatform.Android) { return; }
     AndroidJavaClass cs = new AndroidJavaClass ("maiounitysample.maiounitylibrary.MaioBridge");
     cs.CallStatic("init", mediaId, gameName);
   }
@@ -1089,9 +1092,15 @@ public class AdManager : MonoBehaviour {
       float screenWidth = 0f;
       float screenHeight = 0f;
 
-      // getDensitySize goes through Android Java classes, so this path only works on Android.
-      screenWidth = getDensitySize (Screen.width);
-      screenHeight = getDensitySize (Screen.height);
+      // getDensitySize goes through Android Java classes, so it is used only on Android.
+      if (Application.platform == RuntimePlatform.Android) {
+        screenWidth = getDensitySize (Screen.width);
+        screenHeight = getDensitySize (Screen.height);
+      }
+      else {
+        screenWidth = Screen.width;
+        screenHeight = Screen.height;
+      }
 
       // With the arguments 5 and 8 used for banners, resolution is 0.625.
       float resolution = width/height;
