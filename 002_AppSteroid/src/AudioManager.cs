@@ -152,8 +152,7 @@ public class AudioManager : SingletonCustom<AudioManager> {
 		mBgmResources = new AudioClip[arrayBgmName.Length];
 		mSeResources = new AudioClip[arraySeName.Length];
 		// IsLoadResource stays false until this coroutine finishes. A Play call made before then
-		// assigns a null clip, and because the child object already exists, that clip is never
-		// reassigned.
+		// assigns a null clip, which each later Play call fills in while it is still missing.
 		StartCoroutine(_Load());
 	}
 
@@ -262,6 +261,9 @@ public class AudioManager : SingletonCustom<AudioManager> {
 			mBgmObjs[(int)_bgmIndex].GetComponent<AudioSource>().clip = mBgmResources[(int)_bgmIndex];
 		}
 		if (_bgmIndex < BGM_INDEX.MAX_NUM) {
+			if (mBgmObjs[(int)_bgmIndex].GetComponent<AudioSource>().clip == null) {
+				mBgmObjs[(int)_bgmIndex].GetComponent<AudioSource>().clip = mBgmResources[(int)_bgmIndex];
+			}
 			// The start time is set before Play, so playback begins _setTime seconds into the
 			// clip. _pitch is not applied on this path.
 			mBgmObjs[(int)_bgmIndex].GetComponent<AudioSource>().time = _setTime;
@@ -300,6 +302,9 @@ public class AudioManager : SingletonCustom<AudioManager> {
 		
 		/// エリアBGMの再生処理
 		if (_areaNo < 16) {
+			if (mBgmObjs[_areaNo].GetComponent<AudioSource>().clip == null) {
+				mBgmObjs[_areaNo].GetComponent<AudioSource>().clip = mBgmResources[_areaNo];
+			}
 			mBgmObjs[_areaNo].GetComponent<AudioSource>().time = _setTime;
 			mBgmObjs[_areaNo].GetComponent<AudioSource>().volume = _volume;
 			mBgmObjs[_areaNo].GetComponent<AudioSource>().Play();
@@ -369,6 +374,9 @@ public class AudioManager : SingletonCustom<AudioManager> {
 			mSeObjs[(int)_seIndex].GetComponent<AudioSource>().clip = mSeResources[(int)_seIndex];
 		}
 		if (_seIndex < SE_INDEX.MAX_NUM) {
+			if (mSeObjs[(int)_seIndex].GetComponent<AudioSource>().clip == null) {
+				mSeObjs[(int)_seIndex].GetComponent<AudioSource>().clip = mSeResources[(int)_seIndex];
+			}
 			mSeObjs[(int)_seIndex].GetComponent<AudioSource>().time = _setTime;
 			mSeObjs[(int)_seIndex].GetComponent<AudioSource>().volume = _volume;
 			mSeObjs[(int)_seIndex].GetComponent<AudioSource>().pitch = _pitch;
