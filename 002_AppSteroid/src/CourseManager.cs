@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// マネージャクラス
@@ -368,13 +369,13 @@ public class CourseManager : SingletonCustom<CourseManager>
             GameObject instantObj = GameObject.Instantiate(editParts.GetEditPartsPrefab(kind, subKind));
 
             instantObj.transform.SetLocalPosition(
-                float.Parse(splitParts[2]),
-                float.Parse(splitParts[3]),
-                float.Parse(splitParts[4]));
+                float.Parse(splitParts[2], CultureInfo.InvariantCulture),
+                float.Parse(splitParts[3], CultureInfo.InvariantCulture),
+                float.Parse(splitParts[4], CultureInfo.InvariantCulture));
             instantObj.transform.SetLocalEulerAngles(
-                float.Parse(splitParts[5]),
-                float.Parse(splitParts[6]),
-                float.Parse(splitParts[7]));
+                float.Parse(splitParts[5], CultureInfo.InvariantCulture),
+                float.Parse(splitParts[6], CultureInfo.InvariantCulture),
+                float.Parse(splitParts[7], CultureInfo.InvariantCulture));
 
             float scale = 1.0f + (Scene_EditCourse.SCALING_UNIT * int.Parse(splitParts[8]));
 

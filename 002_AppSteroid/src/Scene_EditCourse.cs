@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Text;
 
 /// <summary>
@@ -292,8 +293,8 @@ public class Scene_EditCourse : MonoBehaviourExtension
 				continue;
 			}
 			EditPartsDrawer parts = CreateParts(i, kind, int.Parse(data[(int)CourseEditData.ObjData.TYPE]));
-			parts.transform.SetLocalPosition(float.Parse(data[(int)CourseEditData.ObjData.POS_X]), float.Parse(data[(int)CourseEditData.ObjData.POS_Y]), float.Parse(data[(int)CourseEditData.ObjData.POS_Z]));
-			parts.transform.SetLocalEulerAngles(float.Parse(data[(int)CourseEditData.ObjData.ROT_X]), float.Parse(data[(int)CourseEditData.ObjData.ROT_Y]), float.Parse(data[(int)CourseEditData.ObjData.ROT_Z]));
+			parts.transform.SetLocalPosition(float.Parse(data[(int)CourseEditData.ObjData.POS_X], CultureInfo.InvariantCulture), float.Parse(data[(int)CourseEditData.ObjData.POS_Y], CultureInfo.InvariantCulture), float.Parse(data[(int)CourseEditData.ObjData.POS_Z], CultureInfo.InvariantCulture));
+			parts.transform.SetLocalEulerAngles(float.Parse(data[(int)CourseEditData.ObjData.ROT_X], CultureInfo.InvariantCulture), float.Parse(data[(int)CourseEditData.ObjData.ROT_Y], CultureInfo.InvariantCulture), float.Parse(data[(int)CourseEditData.ObjData.ROT_Z], CultureInfo.InvariantCulture));
 			parts.ScaleIdx = int.Parse(data[(int)CourseEditData.ObjData.SCALE_IDX]);
 			ApplyScale(parts);
 		}
@@ -324,10 +325,8 @@ public class Scene_EditCourse : MonoBehaviourExtension
 			}
 			Vector3 pos = parts.transform.localPosition;
 			Vector3 rot = parts.transform.localEulerAngles;
-			data.Append(parts.Kind + "," + parts.CurrentTypeIdx + ","
-				+ pos.x + "," + pos.y + "," + pos.z + ","
-				+ rot.x + "," + rot.y + "," + rot.z + ","
-				+ parts.ScaleIdx);
+			data.Append(string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},{7},{8}",
+				parts.Kind, parts.CurrentTypeIdx, pos.x, pos.y, pos.z, rot.x, rot.y, rot.z, parts.ScaleIdx));
 		}
 		data.Append('/');
 		data.Append(floorColorIdx);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Course slot selection screen. Slots are laid out PAGE_EDIT_NUM per page, so save index = page *
@@ -605,8 +606,8 @@ public class Scene_EditCourseSelect : MonoBehaviourExtension
 			parts_drawer.SetFocus(false);
 
 			obj.transform.parent = arrayRootPreview[_no];
-			obj.transform.SetLocalPosition(float.Parse(data[2]), float.Parse(data[3]), float.Parse(data[4]));
-			obj.transform.SetLocalEulerAngles(float.Parse(data[5]), float.Parse(data[6]), float.Parse(data[7]));
+			obj.transform.SetLocalPosition(float.Parse(data[2], CultureInfo.InvariantCulture), float.Parse(data[3], CultureInfo.InvariantCulture), float.Parse(data[4], CultureInfo.InvariantCulture));
+			obj.transform.SetLocalEulerAngles(float.Parse(data[5], CultureInfo.InvariantCulture), float.Parse(data[6], CultureInfo.InvariantCulture), float.Parse(data[7], CultureInfo.InvariantCulture));
             
 			// Each scale step adds SCALING_UNIT. Parts not flagged in ScalingHeight keep height 1.
 			float scale = 1f + Scene_EditCourse.SCALING_UNIT * int.Parse(data[8]);

@@ -1,5 +1,6 @@
 // The course editor: parts edited through the operation buttons (EditButtonManager) and the par
 // dialog, the course saved in its slot by the test play and read back.
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using Kind = CourseEditData.Kind;
@@ -71,6 +72,38 @@ namespace Tests.Edit
 			Transform deskObj = GameObject.Find("EditObject").transform.GetChild(0);
 			Assert.Equal(1f + Scene_EditCourse.SCALING_UNIT * 2, deskObj.localScale.x, 4);
 			Assert.Equal(1f, deskObj.localScale.y);		// a desk keeps its height
+		}
+
+		// on a device whose numbers take a decimal comma, a part turned by half a degree is saved and
+		// read back as it was
+		[Fact]
+		public void ACourseSavedWhereNumbersTakeADecimalCommaIsReadBack()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			comma.NumberFormat.NumberDecimalSeparator = ",";
+			CultureInfo.CurrentCulture = comma;
+			try
+			{
+				Tests.Game.GameWorld.Reset();
+				Tests.Game.GameWorld.Root();
+				GameSaveData.SetCurrentEditIdx(6);
+				Scene_EditCourse edit = EditWorld.EditScene();
+				edit.ClickPartsButton((int)Kind.DESK);
+				Buttons(edit).ClickRotate();
+				Drag(400f, 345f);				// 55 px to the left: +27.5°
+				Buttons(edit).ClickRotate();
+				edit.ClickTestPlayButton();
+
+				PlayerLoop.Reset();
+				EditWorld.Managers();
+				EditWorld.EditScene();
+				Assert.Equal(27.5f, GameObject.Find("EditObject").transform.GetChild(0).localEulerAngles.y, 3);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]
