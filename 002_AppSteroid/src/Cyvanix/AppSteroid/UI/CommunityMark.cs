@@ -38,6 +38,7 @@ namespace Cyvanix.AppSteroid.UI
 			FASEvent.OnGroupMessageCreated -= OnGroupMessageCreated;
 			FASEvent.OnDirectMessageCreated -= OnDirectMessageCreated;
 			FASEvent.OnFriendshipRequestCreated -= OnFriendshipRequestCreated;
+			CancelInvoke ("CheckNotification");
 		}
 		
 		
