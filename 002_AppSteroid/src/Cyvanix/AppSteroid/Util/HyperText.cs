@@ -96,7 +96,7 @@ namespace Cyvanix.AppSteroid.Util{
 			// Steps one six-vertex quad at a time; index counts quads and is compared with
 			// character positions in text.text.
 			for (int i = 0; i <= uiVertices.Count; i += 6) {
-				if (index == startIndex) {
+				if (index == startIndex && i < uiVertices.Count) {
 					var temp = uiVertices [i].position.x;
 					r.x = temp;
 					x = xMax = temp;
