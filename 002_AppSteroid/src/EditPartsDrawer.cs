@@ -203,6 +203,10 @@ public class EditPartsDrawer : MonoBehaviour
                         break;
                     }
                 }
+                if (col != null)
+                {
+                    break;
+                }
             }
             if (col != null)
             {
@@ -332,6 +336,10 @@ public class EditPartsDrawer : MonoBehaviour
                         break;
                     }
                 }
+                if (col != null)
+                {
+                    break;
+                }
             }
             if (col != null)
             {
@@ -408,6 +416,11 @@ public class EditPartsDrawer : MonoBehaviour
                                     while (null != objParent.parent && 0 != string.Compare(objParent.parent.name, "EditObject"))
                                     {
                                         objParent = objParent.parent;
+                                    }
+
+                                    if (null == objParent.parent)
+                                    {
+                                        continue;
                                     }
 
                                     // Props under "EditObject" are named by their kind index, so
