@@ -41,9 +41,9 @@ public class FlagAnimation : MonoBehaviour
 
         colorTemp = flgRenderer.material.color;
 
-        // Starting at 1 (above ANI_TIME) means a FADE_IN played first snaps to full on the next
-        // frame. A FADE_OUT played first starts from alpha 2.
-        aniTime = 1f;
+        // Starting at ANI_TIME means a FADE_IN played first snaps to full on the next
+        // frame. A FADE_OUT played first starts from alpha 1.
+        aniTime = ANI_TIME;
         posDef = transform.position;
 
         // Children are moved up to the parent. That way, when the flag is deactivated at the end
