@@ -1111,10 +1111,9 @@ public class GolfBallScript : StateBaseClass
         this.recoveryPos.y += GolfBallScript.BALL_SIZE * 0.5f;
       this.downCheck = this.recoveryPos.y - SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y + GolfBallScript.BALL_SIZE;
       int num1 = 0;
-      // CalcManager.mCalcVector3 here is whatever the last caller left in this shared field; this
-      // path never sets it before the ring is built.
+      // The ring is built from a fixed horizontal forward offset rotated around the Y axis.
       for (int index = 0; index < this.recoveryPosCalc.Length; ++index)
-        this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.Normalize(CalcManager.mCalcVector3) * 0.5f, Vector3.zero, 360f / (float) this.recoveryPosCalc.Length * (float) index, CalcManager.AXIS.Y);
+        this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.forward * 0.5f, Vector3.zero, 360f / (float) this.recoveryPosCalc.Length * (float) index, CalcManager.AXIS.Y);
       CalcManager.mCalcFloat = GolfBallScript.BALL_SIZE;
       this.mGizmoPosSub.Clear();
       bool flag1 = true;
