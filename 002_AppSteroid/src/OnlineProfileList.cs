@@ -74,8 +74,8 @@ public class OnlineProfileList : MonoBehaviour {
 		profileList.SetListType ( ( LIST_TYPE )index, onlineProfileUser );
 		
 		dialog.transform.localScale			= new Vector3 ( 0, dialog.transform.localScale.y, dialog.transform.localScale.z );
-		// The opening scale is 0.5 on x, while ShowInvoke scales to 1.
-		iTween.ScaleTo ( dialog, iTween.Hash ( "x", 0.5f, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad ) );
+		// The opening scale is 1 on x, as in ShowInvoke.
+		iTween.ScaleTo ( dialog, iTween.Hash ( "x", 1, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeOutQuad ) );
 		dialog.SetActive ( true );
 
 		int		ind = 0;
