@@ -86,9 +86,9 @@ public class OnlineProfileUser : MonoBehaviour {
 	void Update () 
 	{
 		workName			= textName.text;
-		// int.Parse throws whenever the age field is empty or not a number, which happens every
-		// frame while the user clears the field.
-		workAge				= int.Parse ( textAge.text );
+		// workAge becomes 0 while the age field is empty or not a number, such as when the user
+		// clears the field.
+		int.TryParse ( textAge.text, out workAge );
 
 		if ( seInterval > 0 )
 		{
@@ -200,8 +200,8 @@ public class OnlineProfileUser : MonoBehaviour {
 			gender						= 0;
 		else
 			gender						= 1;
-		// Throws when the age text is not a whole number.
-		age							= int.Parse ( textAge.text );
+		// An age text that is empty or not a whole number is stored as 0.
+		int.TryParse ( textAge.text, out age );
 
 		//自分のデータにセットする
 		sceneOnline.myData.name				= name;

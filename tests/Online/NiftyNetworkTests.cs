@@ -207,7 +207,8 @@ namespace Tests.Online
 		}
 
 		// The profile opened from the main screen in the 7 days after sign-up: a new name is refused
-		// with the wait's dialog; once the wait is over the same entry is confirmed and saved.
+		// with the wait's dialog; once the wait is over the same entry is confirmed and saved, a cleared
+		// age as 0.
 		[Fact]
 		public void ProfileNameChangeWaitsForTheEditWait()
 		{
@@ -219,6 +220,7 @@ namespace Tests.Online
 			profile.Show();
 			Tests.Edit.EditWorld.Frames(0.2f);
 			GameObject.Find("textName").GetComponent<UnityEngine.UI.InputField>().text = "Ren";
+			GameObject.Find("textAge").GetComponent<UnityEngine.UI.InputField>().text = "";
 			PlayerLoop.RunFrame();
 			profile.gameObject.SendMessage("ClickEntry", SendMessageOptions.RequireReceiver);
 			Assert.Equal(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_NO, online.editableDialog.dialogType);
@@ -229,7 +231,8 @@ namespace Tests.Online
 			Assert.Equal(OnlineEditableDialog.DIALOG_TYPE.EDITABLE_EDIT_CHECK, online.editableDialog.dialogType);
 			online.editableDialog.gameObject.SendMessage("ClickOk", SendMessageOptions.RequireReceiver);
 			Tests.Edit.EditWorld.Frames(0.3f);
-			Assert.Equal("Ren", Find(new NCMBQuery<NCMBObject>("UserData"))[0][NiftyNetwork.FIELD_USER_NAME]);
+			NCMBObject saved = Find(new NCMBQuery<NCMBObject>("UserData"))[0];
+			Assert.Equal(("Ren", 0), (saved[NiftyNetwork.FIELD_USER_NAME], Convert.ToInt32(saved[NiftyNetwork.FIELD_AGE])));
 		}
 
 		// The first visit (server check, then the profile for sign-up) opens the titles selectable
