@@ -123,14 +123,22 @@ public class OnlineResultManager : MonoBehaviour {
 		playerNameText[(int)OnlineResultMarkType.MY_MARK].text = SingletonCustom<NiftyNetwork>.Instance.myData.userName;
 		playerNameText[(int)OnlineResultMarkType.RIVAL_MARK].text = SingletonCustom<NiftyNetwork>.Instance.rivalData.userName;
 
-		// These index the achievement tables with no range check, unlike OnlineRankingUser.Show,
-		// so out-of-range data from the network would throw here.
-		achieveNameText[(int)OnlineResultMarkType.MY_MARK].text = OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.myData.achieve1, 0]
-			+ OnlineUserData.AchiveLinkList[SingletonCustom<NiftyNetwork>.Instance.myData.achieveLink] 
-				+ OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.myData.achieve2, 0];
-		achieveNameText[(int)OnlineResultMarkType.RIVAL_MARK].text = OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.rivalData.achieve1, 0]
-			+ OnlineUserData.AchiveLinkList[SingletonCustom<NiftyNetwork>.Instance.rivalData.achieveLink] 
-				+ OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.rivalData.achieve2, 0];
+		// These index the achievement tables with data from the network; an out-of-range index
+		// leaves that achievement text empty.
+		try {
+			achieveNameText[(int)OnlineResultMarkType.MY_MARK].text = OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.myData.achieve1, 0]
+				+ OnlineUserData.AchiveLinkList[SingletonCustom<NiftyNetwork>.Instance.myData.achieveLink] 
+					+ OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.myData.achieve2, 0];
+		} catch (System.IndexOutOfRangeException) {
+			achieveNameText[(int)OnlineResultMarkType.MY_MARK].text = string.Empty;
+		}
+		try {
+			achieveNameText[(int)OnlineResultMarkType.RIVAL_MARK].text = OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.rivalData.achieve1, 0]
+				+ OnlineUserData.AchiveLinkList[SingletonCustom<NiftyNetwork>.Instance.rivalData.achieveLink] 
+					+ OnlineUserData.AchiveList[SingletonCustom<NiftyNetwork>.Instance.rivalData.achieve2, 0];
+		} catch (System.IndexOutOfRangeException) {
+			achieveNameText[(int)OnlineResultMarkType.RIVAL_MARK].text = string.Empty;
+		}
 	}
 
 	// 勝利演出
