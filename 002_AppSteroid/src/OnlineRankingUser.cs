@@ -53,14 +53,14 @@ public class OnlineRankingUser : MonoBehaviour {
 
 		// An achievement index outside the table resets all three parts to a win-based default, so
 		// the lookup below stays in range.
-		if (OnlineUserData.AchiveList.Length <= user.achieve1)
+		if (OnlineUserData.AchiveList.GetLength(0) <= user.achieve1)
 		{
 
 			user.achieve1 = OnlineUserData.CheckDefaultAchieveWinNum (user.battleWin);
 			user.achieve2 = 0;
 			user.achieveLink = 0;
 		}
-		if (OnlineUserData.AchiveList.Length <= user.achieve2)
+		if (OnlineUserData.AchiveList.GetLength(0) <= user.achieve2)
 		{
 			user.achieve1 = OnlineUserData.CheckDefaultAchieveWinNum (user.battleWin);
 			user.achieve2 = 0;

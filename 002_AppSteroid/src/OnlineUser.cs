@@ -130,13 +130,13 @@ public class OnlineUser : MonoBehaviour
 	public void SetAchieve(int _achieve1, int _achieve2, int _achieveLink)
 	{
 		// エラー処理
-		if(OnlineUserData.AchiveList.Length <= _achieve1)
+		if(OnlineUserData.AchiveList.GetLength(0) <= _achieve1)
 		{
 			_achieve1 = OnlineUserData.CheckDefaultAchieveWinNum(win);
 			_achieve2 = 0;
 			_achieveLink = 0;
 		}
-		if(OnlineUserData.AchiveList.Length <= _achieve2)
+		if(OnlineUserData.AchiveList.GetLength(0) <= _achieve2)
 		{
 			_achieve1 = OnlineUserData.CheckDefaultAchieveWinNum(win);
 			_achieve2 = 0;
