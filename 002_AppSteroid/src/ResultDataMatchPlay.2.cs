@@ -158,7 +158,9 @@ public class ResultDataMatchPlay : MonoBehaviour {
 
 		if (resultRankingData != null) {
 			for (int i = 0; i < resultRankingData.Length; i++) {
-				resultRankingData[i].gameObject.SetActive(_showRanking);
+				if (resultRankingData[i] != null) {
+					resultRankingData[i].gameObject.SetActive(_showRanking);
+				}
 			}
 		}
 		
