@@ -237,6 +237,8 @@ public partial class Scene_EditMyListModeSelect : MonoBehaviour {
 		UpdateHoleNumButton();
 		//プレイヤー選択も切り替える
 		UpdatePlayerNumButton();
+		//プレイ人数
+		GameSaveData.SetMemberNum( GameSaveData.GetPlayerNum(false) + GameSaveData.GetCpuNum(), true );
 
 		SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_COMMON);
 	}
@@ -399,7 +401,7 @@ public partial class Scene_EditMyListModeSelect : MonoBehaviour {
 		}
 
 		// The knob value is index / (count - 1), e.g. index 2 of 5 courses gives 0.5.
-		startHoleSlider.SetKnobValue(after / (float)(StageNum - 1));
+		startHoleSlider.SetKnobValue(StageNum > 1 ? after / (float)(StageNum - 1) : 0.0f);
 		startHoleNo.text = (after + 1).ToString();
 
 		SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_COMMON);
