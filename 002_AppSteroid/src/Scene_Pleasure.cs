@@ -64,6 +64,7 @@ public partial class Scene_Pleasure : StateBaseClass
                 return;
             }
             SingletonCustom<NiftyNetwork>.Instance.CallTime(CallbackTime);
+            SetState(StateWait, 0f, false);
             accessFlg = true;
         }
     }

@@ -436,6 +436,24 @@ namespace Tests.Game
 			Assert.Equal(new[] { 300, 100, 50, 0 }, points);
 		}
 
+		// the help closed by its own button asks the server's clock once: after a failed answer no
+		// second request starts the day's play behind the failure dialog
+		[Fact]
+		public void NearPin_ClosingTheHelpAsksTheClockOnce()
+		{
+			W.Root();
+			NCMB.NCMBStore.Clear();
+			Tests.Online.OnlineNet.SetServer(1, 0);
+			Pleasure_GUIManager gui = W.Make<Pleasure_GUIManager>("Pleasure_GUIManager");
+			W.Make<Scene_Pleasure>("Scene_Pleasure");
+			W.Until(gui.IsShowPleasureHelp);
+			NCMB.NCMBStore.FailNext(1);
+			gui.ClickPleasureHelpButton();
+			W.Frames(120);
+			W.Until(() => !SingletonCustom<NiftyNetwork>.Instance.GetAccessFlg(), 6000);
+			Assert.Equal(0, PlayerPrefs.GetInt("DEFINE_MINI_GAME_YEAR", 0));
+		}
+
 		// ---- 8. points from ads ----
 
 		[Fact]
