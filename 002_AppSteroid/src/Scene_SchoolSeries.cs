@@ -79,6 +79,7 @@ public class Scene_SchoolSeries : MonoBehaviour
         }
 
         // Shaking begins only after 4 s, once the entrance animations have finished.
+        isApperPanel = false;
         StartCoroutine(_OnApperPanel(4f));
     }
 
