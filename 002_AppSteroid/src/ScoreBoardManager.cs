@@ -314,10 +314,9 @@ public class ScoreBoardManager : MonoBehaviour {
 				// Score→parの数
 				if (_sub) {
 					// totalPar設定
-					for (int i = 0; i < addNumHorizontal; ++i) {
-						// When _sub is set, the pars of the shown holes are added a second time on
-						// top of the sum above. So the total shown is twice the par of these
-						// columns.
+					for (int i = addNumHorizontal; i < GameDataParams.MAX_HOLE_NUM; ++i) {
+						// When _sub is set, the pars of the holes not shown are added on top of
+						// the sum above, so the total covers the whole course.
 						int tempPar3 = int.Parse (SingletonCustom<NiftyNetwork>.Instance.findStageDataList [(tempMyListIndex + i + tempNumMax) % tempNumMax].stageData.Split ('/') [0]);
 						totalParNum += tempPar3;
 					}
@@ -339,8 +338,8 @@ public class ScoreBoardManager : MonoBehaviour {
             
             // 総ホール数のパー数
             if (_sub) {
-                for (int i = 0; i < addNumHorizontal; ++i) {
-                    // As in the my-list branch, _sub adds each shown hole's par a second time.
+                for (int i = addNumHorizontal; i < GameDataParams.MAX_HOLE_NUM; ++i) {
+                    // As in the my-list branch, _sub adds the par of each hole not shown.
                     totalParNum += GameDataParams.GetHoleParNum(GameSaveData.GetSelectAreaNo(),(_startHoleNo + i + GameDataParams.MAX_HOLE_NUM) % GameDataParams.MAX_HOLE_NUM);
                 }
             }
@@ -639,6 +638,7 @@ public class ScoreBoardManager : MonoBehaviour {
                 // matchの場合
                 CalcManager.mCalcInt = GameSaveData.GetMatchPlayResult(_memberNum, _startHoleNo, GameSaveData.GetPlayHoleNo())[i];
                 if (CalcManager.mCalcInt != 0) {
+                    totalScoreList[i].gameObject.SetActive(true);
                     totalScoreList[i].SetNumber(Mathf.Abs(CalcManager.mCalcInt).ToString(), -1.0f, -1.0f, NumberSpriteManager.FONT_TYPE.MAX);
                     if (Mathf.Abs(CalcManager.mCalcInt) >= 10) {
                         totalScoreList[i].SetWidthScale(SCORE_ADJUST_SCALE_TOTAL);
