@@ -29,12 +29,12 @@ public class UserNameManager : MonoBehaviour {
 	/// </summary>
 	public string GetAchieveText(int _achieve1, int _achieve2, int _achieveLink, int _winNum) {
 
-		if ( OnlineUserData.AchiveList.Length <= _achieve1) { //変な値が入っていた場合
+		if ( OnlineUserData.AchiveList.GetLength(0) <= _achieve1) { //変な値が入っていた場合
 			_achieve1 = OnlineUserData.CheckDefaultAchieveWinNum (_winNum);
 			_achieve2 = 0;
 			_achieveLink = 0;
 		} 
-		if ( OnlineUserData.AchiveList.Length <= _achieve2) { //変な値が入っていた場合
+		if ( OnlineUserData.AchiveList.GetLength(0) <= _achieve2) { //変な値が入っていた場合
 			_achieve1 = OnlineUserData.CheckDefaultAchieveWinNum (_winNum);
 			_achieve2 = 0;
 			_achieveLink = 0;
