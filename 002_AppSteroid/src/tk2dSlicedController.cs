@@ -287,7 +287,10 @@ public class tk2dSlicedController : tk2dSpriteController
 			
 			//	設定
 			set{
-					this.SetScale( value );
+					Vector3 calcVector= this.Sliced.scale;
+					calcVector.x = value.x;
+					calcVector.y = value.y;
+					this.Sliced.scale = calcVector;
 			}
 		}
 		
