@@ -155,7 +155,7 @@ public class GolfBallScript : StateBaseClass
     else
     {
       this.GetComponent<MeshRenderer>().material = this.ballMaterialMulti[this.playerNo];
-      Debug.Log((object) ("Name = " + this.gameObject.name + " : playerNo = " + (object) this.playerNo));
+      Debug.Log("Name = " + this.gameObject.name + " : playerNo = " + this.playerNo);
       this.afterEffect.material.SetColor("_EmissionColor", GameDataParams.PLAYER_COLOR[this.playerNo]);
     }
     if (!GameDataParams.CheckClubAbilityHardRolling(GameDataParams.GetPlayerClubDataAtAbility(this.playerNo)))
@@ -167,7 +167,7 @@ public class GolfBallScript : StateBaseClass
 
   private void StateAppear()
   {
-    if ((double) this.mStateTime > (double) this.APPEAR_DELAY)
+    if (this.mStateTime > this.APPEAR_DELAY)
       this.AppearBall();
     this.ChangeObjTranslucent();
   }
@@ -216,12 +216,12 @@ public class GolfBallScript : StateBaseClass
           this.stopPlace = this.CheckStopPlaceType(this.stopPlaceCheckObj.transform.tag);
         }
         this.stopPlacePrev = GameDataParams.StopPlaceType.OB;
-        Debug.Log((object) ("stopPlace == GameDataParams.StopPlaceType.OB : " + (object) this.stopPlacePrev));
+        Debug.Log("stopPlace == GameDataParams.StopPlaceType.OB : " + this.stopPlacePrev);
       }
       else
         this.consecutiveObCnt = 0;
       this.moveTime = 0.0f;
-      Debug.Log((object) "スタンバイ状態の初期化");
+      Debug.Log("スタンバイ状態の初期化");
     }
   }
 
@@ -249,7 +249,7 @@ public class GolfBallScript : StateBaseClass
     this.turnEffect.Stop();
     this.rigidbodyClass.constraints = RigidbodyConstraints.None;
     this.decelerationInterval = this.DECELERATION_INTERVAL;
-    Debug.Log((object) "ストップチェック状態の初期化");
+    Debug.Log("ストップチェック状態の初期化");
   }
 
   private void StateStopCheck()
@@ -259,12 +259,12 @@ public class GolfBallScript : StateBaseClass
     // The speed has to stay at or below STOP_SPEED for a total of 1 s before the ball is treated
     // as stopped; stopCheckTIme is only reset when that happens, so time spent under the limit
     // adds up across brief speed-ups.
-    if ((double) CalcManager.Length(Vector3.zero, this.rigidbodyClass.velocity) <= (double) this.STOP_SPEED)
+    if (CalcManager.Length(Vector3.zero, this.rigidbodyClass.velocity) <= this.STOP_SPEED)
     {
       this.stopCheckTIme += Time.deltaTime;
-      if ((double) this.stopCheckTIme >= 1.0)
+      if (this.stopCheckTIme >= 1f)
       {
-        Debug.Log((object) "停止した場合");
+        Debug.Log("停止した場合");
         this.stopCheckTIme = 0.0f;
         this.SetState(new StateBaseClass.StateMethod(this.StateStopInit), new StateBaseClass.StateMethod(this.StateStop), 0.0f);
       }
@@ -298,7 +298,7 @@ public class GolfBallScript : StateBaseClass
       this.stopPlaceCheckObj = this.stopPlaceCheck.transform.gameObject;
       if (this.stopPlaceCheckObj.transform.tag == "Rough" && Physics.Raycast(this.transform.position + Vector3.up * this.CHECK_PRECISION * 2f, Vector3.down, out this.stopPlaceCheck, this.DOWN_CHECK_LONG, -257))
         this.stopPlaceCheckObj = this.stopPlaceCheck.transform.gameObject;
-      Debug.Log((object) ("stopPlaceCheckObj = " + (object) this.stopPlaceCheckObj));
+      Debug.Log("stopPlaceCheckObj = " + this.stopPlaceCheckObj);
       this.stopPlace = this.CheckStopPlaceType(this.stopPlaceCheckObj.transform.tag);
       this.stopRidingFairwayTyp = this.CheckStopRidingFairwayTyp(this.stopPlaceCheckObj);
     }
@@ -326,10 +326,10 @@ public class GolfBallScript : StateBaseClass
   private void StateStop()
   {
     this.stopTIme += Time.deltaTime;
-    if (SingletonCustom<PlayerManager>.Instance.GetNowTurnNo() == this.playerNo && (double) CalcManager.Length(CalcManager.mVector3Zero, this.rigidbodyClass.velocity) > (double) this.STOP_SPEED)
+    if (SingletonCustom<PlayerManager>.Instance.GetNowTurnNo() == this.playerNo && CalcManager.Length(CalcManager.mVector3Zero, this.rigidbodyClass.velocity) > this.STOP_SPEED)
     {
       this.stopTIme = 0.0f;
-      Debug.Log((object) "再度ストップ確認状態へ移行");
+      Debug.Log("再度ストップ確認状態へ移行");
       this.SetState(new StateBaseClass.StateMethod(this.StateStopCheckInit), new StateBaseClass.StateMethod(this.StateStopCheck), 0.0f);
     }
     this.ChangeObjTranslucent();
@@ -358,8 +358,8 @@ public class GolfBallScript : StateBaseClass
     this.stopPlacePrev = this.stopPlace;
     this.stopPlace = GameDataParams.StopPlaceType.OB;
     this.obDopPos = this.transform.position;
-    Debug.Log((object) ("stopPlace = " + (object) this.stopPlace));
-    Debug.Log((object) ("stopPlacePrev = " + (object) this.stopPlacePrev));
+    Debug.Log("stopPlace = " + this.stopPlace);
+    Debug.Log("stopPlacePrev = " + this.stopPlacePrev);
     ++this.consecutiveObCnt;
     if (SingletonCustom<PlayerManager>.Instance.GetNowTurnNo() == this.playerNo)
     {
@@ -369,7 +369,7 @@ public class GolfBallScript : StateBaseClass
       this.dropEffect.Play();
       SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.OB, false, 0.0f, 1f, 1f);
     }
-    Debug.Log((object) "落ちた状態の初期化");
+    Debug.Log("落ちた状態の初期化");
   }
 
   private void StateDrop()
@@ -390,7 +390,7 @@ public class GolfBallScript : StateBaseClass
   {
     this.StartCoroutine(this._HideBall());
     this.isNoObDriver = true;
-    Debug.Log((object) "カップイン状態の初期化");
+    Debug.Log("カップイン状態の初期化");
   }
 
   private void StateCupIn()
@@ -438,7 +438,7 @@ public class GolfBallScript : StateBaseClass
   public void ReturnBallPos()
   {
     // Does nothing when the ball is already within 0.2 of the reset position.
-    if ((double) CalcManager.Length(this.transform.position, this.resetPos) < 0.200000002980232)
+    if (CalcManager.Length(this.transform.position, this.resetPos) < 0.2f)
       return;
     this.transform.position = this.resetPos;
     this.afterEffect.Reset((StateBaseClass) this);
@@ -457,7 +457,7 @@ public class GolfBallScript : StateBaseClass
   /// </summary>
   private IEnumerator _HideBall()
   {
-    yield return (object) new WaitForSeconds(1f);
+    yield return new WaitForSeconds(1f);
     this.gameObject.SetActive(false);
   }
 
@@ -503,16 +503,16 @@ public class GolfBallScript : StateBaseClass
         case GameDataParams.StopPlaceType.POND:
           // A vertical speed of at least PIERCES_POWER either way counts as plunging in: the ball
           // is stopped in place and hidden in water or lava, but left visible in a bunker.
-          if ((double) this.rigidbodyClass.velocity.y >= (double) this.PIERCES_POWER || (double) this.rigidbodyClass.velocity.y <= -(double) this.PIERCES_POWER)
+          if (this.rigidbodyClass.velocity.y >= this.PIERCES_POWER || this.rigidbodyClass.velocity.y <= -this.PIERCES_POWER)
           {
             this.rigidbodyClass.velocity = Vector3.zero;
             this.rigidbodyClass.angularVelocity = Vector3.zero;
             this.ballRenderer.enabled = false;
-            Debug.Log((object) ("池に衝突に衝突:突き刺さり処理 : " + (object) this.rigidbodyClass.velocity.y));
+            Debug.Log("池に衝突に衝突:突き刺さり処理 : " + this.rigidbodyClass.velocity.y);
           }
           if (!this.waterEffect.isPlaying)
           {
-            Debug.Log((object) "池に衝突");
+            Debug.Log("池に衝突");
             this.waterEffect.transform.position = this.transform.position;
             this.waterEffect.Play();
             SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.WATER_HIT, false, 0.0f, 1f, 1f);
@@ -520,16 +520,16 @@ public class GolfBallScript : StateBaseClass
           }
           break;
         case GameDataParams.StopPlaceType.LAVA_POND:
-          if ((double) this.rigidbodyClass.velocity.y >= (double) this.PIERCES_POWER || (double) this.rigidbodyClass.velocity.y <= -(double) this.PIERCES_POWER)
+          if (this.rigidbodyClass.velocity.y >= this.PIERCES_POWER || this.rigidbodyClass.velocity.y <= -this.PIERCES_POWER)
           {
             this.rigidbodyClass.velocity = Vector3.zero;
             this.rigidbodyClass.angularVelocity = Vector3.zero;
             this.ballRenderer.enabled = false;
-            Debug.Log((object) ("池に衝突に衝突:突き刺さり処理 : " + (object) this.rigidbodyClass.velocity.y));
+            Debug.Log("池に衝突に衝突:突き刺さり処理 : " + this.rigidbodyClass.velocity.y);
           }
           if (!this.magmaEffect.isPlaying)
           {
-            Debug.Log((object) "池に衝突");
+            Debug.Log("池に衝突");
             this.magmaEffect.transform.position = this.transform.position;
             this.magmaEffect.Play();
             SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.WATER_HIT, false, 0.0f, 1f, 1f);
@@ -537,15 +537,15 @@ public class GolfBallScript : StateBaseClass
           }
           break;
         case GameDataParams.StopPlaceType.BUNKER:
-          if ((double) this.rigidbodyClass.velocity.y >= (double) this.PIERCES_POWER || (double) this.rigidbodyClass.velocity.y <= -(double) this.PIERCES_POWER)
+          if (this.rigidbodyClass.velocity.y >= this.PIERCES_POWER || this.rigidbodyClass.velocity.y <= -this.PIERCES_POWER)
           {
             this.rigidbodyClass.velocity = Vector3.zero;
             this.rigidbodyClass.angularVelocity = Vector3.zero;
-            Debug.Log((object) ("バンカーに衝突:突き刺さり処理 : " + (object) this.rigidbodyClass.velocity.y));
+            Debug.Log("バンカーに衝突:突き刺さり処理 : " + this.rigidbodyClass.velocity.y);
           }
           if (!this.sandEffect.isPlaying)
           {
-            Debug.Log((object) "バンカーに衝突");
+            Debug.Log("バンカーに衝突");
             this.sandEffect.transform.position = this.transform.position;
             this.sandEffect.Play();
             SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.SAND_HIT, false, 0.0f, 1f, 1f);
@@ -581,7 +581,7 @@ public class GolfBallScript : StateBaseClass
         this.waterEffect.transform.position = this.transform.position;
         this.waterEffect.Play();
         SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.WATER_HIT, false, 0.0f, 1f, 1f);
-        if ((double) this.rigidbodyClass.velocity.magnitude <= (double) this.WATER_STOP_SPEED)
+        if (this.rigidbodyClass.velocity.magnitude <= this.WATER_STOP_SPEED)
         {
           this.rigidbodyClass.velocity = Vector3.zero;
           this.rigidbodyClass.angularVelocity = Vector3.zero;
@@ -599,7 +599,7 @@ public class GolfBallScript : StateBaseClass
         this.magmaEffect.transform.position = this.transform.position;
         this.magmaEffect.Play();
         SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.WATER_HIT, false, 0.0f, 1f, 1f);
-        if ((double) this.rigidbodyClass.velocity.magnitude <= (double) this.WATER_STOP_SPEED)
+        if (this.rigidbodyClass.velocity.magnitude <= this.WATER_STOP_SPEED)
         {
           this.rigidbodyClass.velocity = Vector3.zero;
           this.rigidbodyClass.angularVelocity = Vector3.zero;
@@ -621,10 +621,10 @@ public class GolfBallScript : StateBaseClass
     }
     // Rolling friction is applied only once per DECELERATION_INTERVAL and only while the speed is
     // at least 0.15, so the loss per second does not depend on the frame rate.
-    if ((double) this.decelerationInterval > 0.0)
+    if (this.decelerationInterval > 0f)
       return;
     bool flag = false;
-    if ((double) this.rigidbodyClass.velocity.magnitude >= 0.150000005960464)
+    if (this.rigidbodyClass.velocity.magnitude >= 0.15f)
       flag = true;
     if (flag)
     {
@@ -665,7 +665,7 @@ public class GolfBallScript : StateBaseClass
   /// </summary>
   public bool IsMidstDrop()
   {
-    if ((double) Mathf.Abs(this.rigidbodyClass.velocity.y) < (double) this.MIDST_DROP_NUM)
+    if (Mathf.Abs(this.rigidbodyClass.velocity.y) < this.MIDST_DROP_NUM)
       return false;
     return true;
   }
@@ -796,12 +796,12 @@ public class GolfBallScript : StateBaseClass
       this.materialName = "materialName";
     if (_ridingObj.name.IndexOf("Road") >= 0)
     {
-      Debug.Log((object) "道路の上");
+      Debug.Log("道路の上");
       return PlaceEffectManager.FairwayTyp.ROAD;
     }
     if (this.meshName.IndexOf("pencase") >= 0 || this.materialName.IndexOf("PenCase") >= 0)
     {
-      Debug.Log((object) ("筆箱の上 : " + this.materialName));
+      Debug.Log("筆箱の上 : " + this.materialName);
       for (int index = 0; index < 2; ++index)
       {
         if (this.materialName.IndexOf(index.ToString()) >= 0)
@@ -812,7 +812,7 @@ public class GolfBallScript : StateBaseClass
     if (this.materialName.IndexOf("Deskpad") >= 0)
     {
       this.materialName = _ridingObj.GetComponent<Renderer>().material.name;
-      Debug.Log((object) ("下敷きの上 : " + this.materialName));
+      Debug.Log("下敷きの上 : " + this.materialName);
       for (int index = 0; index < 2; ++index)
       {
         if (this.materialName.IndexOf(index.ToString()) >= 0)
@@ -827,7 +827,7 @@ public class GolfBallScript : StateBaseClass
     }
     if (this.materialName.IndexOf("Note") >= 0)
     {
-      Debug.Log((object) ("ノートの上 : " + this.materialName));
+      Debug.Log("ノートの上 : " + this.materialName);
       for (int index = 0; index < 5; ++index)
       {
         if (this.materialName.IndexOf(index.ToString()) >= 0)
@@ -837,12 +837,12 @@ public class GolfBallScript : StateBaseClass
     }
     if (this.materialName.IndexOf("Ruler") >= 0 || this.materialName.IndexOf("Protractor") >= 0)
     {
-      Debug.Log((object) "定規の上");
+      Debug.Log("定規の上");
       return PlaceEffectManager.FairwayTyp.RULER;
     }
     if (this.materialName.IndexOf("colorBox") >= 0 || this.materialName.IndexOf("paint") >= 0)
     {
-      Debug.Log((object) "絵の具箱");
+      Debug.Log("絵の具箱");
       if (this.meshName.IndexOf("cover") >= 0)
         return PlaceEffectManager.FairwayTyp.COLOR_BOX_COVER;
       if (this.meshName.IndexOf("under") >= 0 || this.materialName.IndexOf("paint") >= 0)
@@ -852,18 +852,18 @@ public class GolfBallScript : StateBaseClass
     {
       if (_ridingObj.tag == "IcePond")
       {
-        Debug.Log((object) "氷池");
+        Debug.Log("氷池");
         return PlaceEffectManager.FairwayTyp.ICE_POND;
       }
       if (this.meshName.IndexOf("IceFloe") >= 0)
       {
-        Debug.Log((object) "氷塊");
+        Debug.Log("氷塊");
         return PlaceEffectManager.FairwayTyp.ICE_BLOCK;
       }
       if (_ridingObj.name.IndexOf("Sketchbook") >= 0)
       {
         this.stringTemp = _ridingObj.GetComponent<Renderer>().material.name;
-        Debug.Log((object) ("スケッチブックの上 : " + this.stringTemp));
+        Debug.Log("スケッチブックの上 : " + this.stringTemp);
         for (int index = 0; index < 2; ++index)
         {
           if (this.stringTemp.IndexOf(index.ToString()) >= 0)
@@ -873,17 +873,17 @@ public class GolfBallScript : StateBaseClass
       }
       if (this.materialName.IndexOf("mat_ice_rocks") >= 0)
       {
-        Debug.Log((object) "氷山");
+        Debug.Log("氷山");
         return PlaceEffectManager.FairwayTyp.ICEBERG;
       }
       if (this.materialName.IndexOf("mat_magma_rocks") >= 0)
       {
-        Debug.Log((object) "溶岩");
+        Debug.Log("溶岩");
         return PlaceEffectManager.FairwayTyp.LAVA;
       }
       if (this.meshName.IndexOf("controlTower") >= 0)
       {
-        Debug.Log((object) "管制塔");
+        Debug.Log("管制塔");
         return PlaceEffectManager.FairwayTyp.CONTROL_TOWER;
       }
     }
@@ -920,7 +920,7 @@ public class GolfBallScript : StateBaseClass
         colorArray[index] = this.hitTopObjInfo[index].collider.gameObject.GetComponent<MeshRenderer>().material.color;
     }
     // Fading is skipped while the ball's local height is below zero.
-    if ((double) this.transform.localPosition.y >= 0.0)
+    if (this.transform.localPosition.y >= 0f)
     {
       for (int index = 0; index < this.hitTopObjInfo.Length; ++index)
       {
@@ -966,7 +966,7 @@ public class GolfBallScript : StateBaseClass
     // The start point is lifted above the cup height: a ball below the cup is raised to 0.4 above
     // it, otherwise it is raised by 0.1. downCheck then reaches from there to 0.2 below the cup,
     // for example 0.6 when the ball started below the cup.
-    if ((double) this.recoveryPos.y < (double) SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y)
+    if (this.recoveryPos.y < SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y)
     {
       this.recoveryPos.y += SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y - this.transform.position.y + GolfBallScript.BALL_SIZE * 2f;
     }
@@ -983,7 +983,7 @@ public class GolfBallScript : StateBaseClass
     if (SingletonCustom<CourseManager>.Instance.GetHoleCupPos().z < this.transform.position.z)
     {
       CalcManager.mCalcVector3 *= -1;
-      Debug.Log((object) "カップが手前の場合は、確認する方向を反転する");
+      Debug.Log("カップが手前の場合は、確認する方向を反転する");
     }
 
     int distanceCnt = 0;
@@ -998,7 +998,7 @@ public class GolfBallScript : StateBaseClass
         this.stopPlaceTemp = this.CheckStopPlaceType(this.rootCheck.transform.tag);
 
         this.AddGizmoPos(this.recoveryPos, Color.white, GolfBallScript.GIZMO_TYPE.WIRE_SPHERE, true);
-        Debug.Log((object) ("反応あり : stopPlaceTemp = " + (object) this.rootCheck.transform.gameObject.name + "座標 : " + (object) this.rootCheck.transform.position));
+        Debug.Log("反応あり : stopPlaceTemp = " + this.rootCheck.transform.gameObject.name + "座標 : " + this.rootCheck.transform.position);
       }
       else
         break;
@@ -1011,13 +1011,13 @@ public class GolfBallScript : StateBaseClass
       }
       // rootCheck.point is compared against the cup height, so ground lower than the cup still
       // counts as unsafe even when its tag is not a hazard.
-      if (!this.IsWaterHazardType(this.stopPlaceTemp) && (double) this.rootCheck.point.y >= (double) SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y)
+      if (!this.IsWaterHazardType(this.stopPlaceTemp) && this.rootCheck.point.y >= SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y)
       {
         break;
       }
     }
     for (int index = 0; index < this.recoveryPosCalc.Length; ++index)
-      this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.Normalize(CalcManager.mCalcVector3) * 0.5f, Vector3.zero, 360f / (float) this.recoveryPosCalc.Length * (float) index, CalcManager.AXIS.Y);
+      this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.Normalize(CalcManager.mCalcVector3) * 0.5f, Vector3.zero, 360f / this.recoveryPosCalc.Length * index, CalcManager.AXIS.Y);
     int num1 = 0;
     CalcManager.mCalcFloat = GolfBallScript.BALL_SIZE;
     this.mGizmoPosSub.Clear();
@@ -1075,7 +1075,7 @@ public class GolfBallScript : StateBaseClass
       for (int index = 0; index < this.recoveryPosList.Count; ++index)
       {
         CalcManager.mCalcFloat = CalcManager.Length(SingletonCustom<CourseManager>.Instance.GetHoleCupPos(), this.recoveryPosList[index]);
-        if ((double) this.distanceToCup < (double) CalcManager.mCalcFloat)
+        if (this.distanceToCup < CalcManager.mCalcFloat)
         {
           this.recoveryPos = this.recoveryPosList[index];
           this.distanceToCup = CalcManager.mCalcFloat;
@@ -1083,7 +1083,7 @@ public class GolfBallScript : StateBaseClass
       }
     }
     else
-      Debug.Log((object) "ポイントがない");
+      Debug.Log("ポイントがない");
     this.SetResetPos(this.recoveryPos);
     this.stopPlacePrev = this.stopPlace;
     if (!Physics.Raycast(this.recoveryPos, Vector3.down, out this.stopPlaceCheck, this.DOWN_CHECK_LONG, -769))
@@ -1103,9 +1103,9 @@ public class GolfBallScript : StateBaseClass
   {
     if (!Physics.Raycast(_pos, Vector3.down, out this.stopPlaceCheck, this.DOWN_CHECK_LONG, -262401, QueryTriggerInteraction.Ignore))
     {
-      Debug.Log((object) "足場がない場合は安全な場所に移動");
+      Debug.Log("足場がない場合は安全な場所に移動");
       this.recoveryPos = this.transform.position;
-      if ((double) this.recoveryPos.y < (double) SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y)
+      if (this.recoveryPos.y < SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y)
         this.recoveryPos.y = SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y + GolfBallScript.BALL_SIZE * 2f;
       else
         this.recoveryPos.y += GolfBallScript.BALL_SIZE * 0.5f;
@@ -1113,7 +1113,7 @@ public class GolfBallScript : StateBaseClass
       int num1 = 0;
       // The ring is built from a fixed horizontal forward offset rotated around the Y axis.
       for (int index = 0; index < this.recoveryPosCalc.Length; ++index)
-        this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.forward * 0.5f, Vector3.zero, 360f / (float) this.recoveryPosCalc.Length * (float) index, CalcManager.AXIS.Y);
+        this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.forward * 0.5f, Vector3.zero, 360f / this.recoveryPosCalc.Length * index, CalcManager.AXIS.Y);
       CalcManager.mCalcFloat = GolfBallScript.BALL_SIZE;
       this.mGizmoPosSub.Clear();
       bool flag1 = true;
@@ -1160,7 +1160,7 @@ public class GolfBallScript : StateBaseClass
         for (int index = 0; index < this.recoveryPosList.Count; ++index)
         {
           CalcManager.mCalcFloat = CalcManager.Length(SingletonCustom<CourseManager>.Instance.GetHoleCupPos(), this.recoveryPosList[index]);
-          if ((double) this.distanceToCup < (double) CalcManager.mCalcFloat)
+          if (this.distanceToCup < CalcManager.mCalcFloat)
           {
             this.recoveryPos = this.recoveryPosList[index];
             this.distanceToCup = CalcManager.mCalcFloat;
@@ -1168,7 +1168,7 @@ public class GolfBallScript : StateBaseClass
         }
       }
       else
-        Debug.Log((object) "ポイントがない");
+        Debug.Log("ポイントがない");
       this.SetResetPos(this.recoveryPos);
       this.stopPlacePrev = this.stopPlace;
       if (Physics.Raycast(this.recoveryPos, Vector3.down, out this.stopPlaceCheck, this.DOWN_CHECK_LONG, -769))
