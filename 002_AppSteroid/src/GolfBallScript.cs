@@ -1018,30 +1018,30 @@ public class GolfBallScript : StateBaseClass
     }
     for (int index = 0; index < this.recoveryPosCalc.Length; ++index)
       this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.Normalize(CalcManager.mCalcVector3) * 0.5f, Vector3.zero, 360f / this.recoveryPosCalc.Length * index, CalcManager.AXIS.Y);
-    int num1 = 0;
+    int passCount = 0;
     CalcManager.mCalcFloat = GolfBallScript.BALL_SIZE;
     this.mGizmoPosSub.Clear();
     // The ring of 32 offsets is scaled by a radius that starts at BALL_SIZE and grows by BALL_SIZE
     // * 0.5 per pass: 0.2, 0.3, 0.4 and so on, so candidates are searched outward until at least
     // one ring yields a spot, for at most 1001 passes.
-    bool flag1 = true;
-    while (num1 <= 1000)
+    bool isSafe = true;
+    while (passCount <= 1000)
     {
       this.recoveryPosList.Clear();
-      for (int index1 = 0; index1 < this.recoveryPosCalc.Length; ++index1)
+      for (int ringIndex = 0; ringIndex < this.recoveryPosCalc.Length; ++ringIndex)
       {
         // Each candidate sits one BALL_SIZE above the scanned height, and CheckSphere with radius
         // 0.298 rejects any spot where the ball would overlap geometry.
-        CalcManager.mCalcVector3 = this.recoveryPos + this.recoveryPosCalc[index1] * CalcManager.mCalcFloat + Vector3.up * GolfBallScript.BALL_SIZE;
+        CalcManager.mCalcVector3 = this.recoveryPos + this.recoveryPosCalc[ringIndex] * CalcManager.mCalcFloat + Vector3.up * GolfBallScript.BALL_SIZE;
         if (!Physics.CheckSphere(CalcManager.mCalcVector3, GolfBallScript.BALL_SIZE * 1.49f))
         {
-          flag1 = true;
+          isSafe = true;
           // A candidate is kept only if all five probes under the ball land on non-hazard ground
           // and, for each, four more probes 0.3 out on each side also hit something, so the ball
           // is not placed on a narrow edge.
-          for (int index2 = 0; index2 < 5; ++index2)
+          for (int probeIndex = 0; probeIndex < 5; ++probeIndex)
           {
-            if (Physics.Raycast(CalcManager.mCalcVector3 + this.checkPos[index2], Vector3.down, out this.rootCheck, this.downCheck, -262401))
+            if (Physics.Raycast(CalcManager.mCalcVector3 + this.checkPos[probeIndex], Vector3.down, out this.rootCheck, this.downCheck, -262401))
             {
               this.stopPlaceTemp = this.CheckStopPlaceType(this.rootCheck.transform.tag);
               if (!this.IsWaterHazardType(this.stopPlaceTemp))
@@ -1049,22 +1049,22 @@ public class GolfBallScript : StateBaseClass
                 if (Physics.Raycast(CalcManager.mCalcVector3 + Vector3.right * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401) && Physics.Raycast(CalcManager.mCalcVector3 + Vector3.left * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401) && (Physics.Raycast(CalcManager.mCalcVector3 + Vector3.forward * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401) && Physics.Raycast(CalcManager.mCalcVector3 + Vector3.back * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401)))
                   ;
                 else
-                  flag1 = false;
+                  isSafe = false;
               }
               else
-                flag1 = false;
+                isSafe = false;
             }
             else
-              flag1 = false;
+              isSafe = false;
           }
-          if (flag1)
+          if (isSafe)
             this.recoveryPosList.Add(CalcManager.mCalcVector3);
         }
       }
       CalcManager.mCalcFloat += GolfBallScript.BALL_SIZE * 0.5f;
       if (this.recoveryPosList.Count > 0)
         break;
-      ++num1;
+      ++passCount;
     }
     // Among the candidates of the first ring that had any, the one farthest from the cup is
     // chosen; if none were found the position from the forward scan is kept.
@@ -1110,25 +1110,25 @@ public class GolfBallScript : StateBaseClass
       else
         this.recoveryPos.y += GolfBallScript.BALL_SIZE * 0.5f;
       this.downCheck = this.recoveryPos.y - SingletonCustom<CourseManager>.Instance.GetHoleCupPos().y + GolfBallScript.BALL_SIZE;
-      int num1 = 0;
+      int passCount = 0;
       // The ring is built from a fixed horizontal forward offset rotated around the Y axis.
       for (int index = 0; index < this.recoveryPosCalc.Length; ++index)
         this.recoveryPosCalc[index] = CalcManager.PosRotation2D(Vector3.forward * 0.5f, Vector3.zero, 360f / this.recoveryPosCalc.Length * index, CalcManager.AXIS.Y);
       CalcManager.mCalcFloat = GolfBallScript.BALL_SIZE;
       this.mGizmoPosSub.Clear();
-      bool flag1 = true;
-      while (num1 <= 1000)
+      bool isSafe = true;
+      while (passCount <= 1000)
       {
         this.recoveryPosList.Clear();
-        for (int index1 = 0; index1 < this.recoveryPosCalc.Length; ++index1)
+        for (int ringIndex = 0; ringIndex < this.recoveryPosCalc.Length; ++ringIndex)
         {
-          CalcManager.mCalcVector3 = this.recoveryPos + this.recoveryPosCalc[index1] * CalcManager.mCalcFloat + Vector3.up * GolfBallScript.BALL_SIZE;
+          CalcManager.mCalcVector3 = this.recoveryPos + this.recoveryPosCalc[ringIndex] * CalcManager.mCalcFloat + Vector3.up * GolfBallScript.BALL_SIZE;
           if (!Physics.CheckSphere(CalcManager.mCalcVector3, GolfBallScript.BALL_SIZE * 1.49f))
           {
-            flag1 = true;
-            for (int index2 = 0; index2 < 5; ++index2)
+            isSafe = true;
+            for (int probeIndex = 0; probeIndex < 5; ++probeIndex)
             {
-              if (Physics.Raycast(CalcManager.mCalcVector3 + this.checkPos[index2], Vector3.down, out this.rootCheck, this.downCheck, -262401))
+              if (Physics.Raycast(CalcManager.mCalcVector3 + this.checkPos[probeIndex], Vector3.down, out this.rootCheck, this.downCheck, -262401))
               {
                 this.stopPlaceTemp = this.CheckStopPlaceType(this.rootCheck.transform.tag);
                 if (!this.IsWaterHazardType(this.stopPlaceTemp))
@@ -1136,22 +1136,22 @@ public class GolfBallScript : StateBaseClass
                   if (Physics.Raycast(CalcManager.mCalcVector3 + Vector3.right * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401) && Physics.Raycast(CalcManager.mCalcVector3 + Vector3.left * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401) && (Physics.Raycast(CalcManager.mCalcVector3 + Vector3.forward * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401) && Physics.Raycast(CalcManager.mCalcVector3 + Vector3.back * GolfBallScript.BALL_SIZE * 1.5f, Vector3.down, this.downCheck, -262401)))
                     ;
                   else
-                    flag1 = false;
+                    isSafe = false;
                 }
                 else
-                  flag1 = false;
+                  isSafe = false;
               }
               else
-                flag1 = false;
+                isSafe = false;
             }
-            if (flag1)
+            if (isSafe)
               this.recoveryPosList.Add(CalcManager.mCalcVector3);
           }
         }
         CalcManager.mCalcFloat += GolfBallScript.BALL_SIZE * 0.5f;
         if (this.recoveryPosList.Count > 0)
           break;
-        ++num1;
+        ++passCount;
       }
       if (this.recoveryPosList.Count > 0)
       {
