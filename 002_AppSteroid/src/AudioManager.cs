@@ -301,7 +301,7 @@ public class AudioManager : SingletonCustom<AudioManager> {
 		}
 		
 		/// エリアBGMの再生処理
-		if (_areaNo < 16) {
+		if (_areaNo < (int)BGM_INDEX.MAX_NUM) {
 			if (mBgmObjs[_areaNo].GetComponent<AudioSource>().clip == null) {
 				mBgmObjs[_areaNo].GetComponent<AudioSource>().clip = mBgmResources[_areaNo];
 			}
