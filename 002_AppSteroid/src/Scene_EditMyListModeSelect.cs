@@ -362,7 +362,7 @@ public partial class Scene_EditMyListModeSelect : MonoBehaviour {
 			}
 		
 			//18洞未満だったら選択不可
-			if (SingletonCustom<NiftyNetwork>.Instance.findStageDataList.Count < 18 ) {
+			if (SingletonCustom<NiftyNetwork>.Instance.findStageDataList.Count < GameDataParams.MAX_HOLE_NUM ) {
 				// The 18-hole button needs at least 18 courses, the same as MYLIST_MAX.
 				holeNumButton[2].Color = Color.white * BUTTON_DIM_ALPHA;
 				holeNumButton[2].Alpha = 1.0f;
