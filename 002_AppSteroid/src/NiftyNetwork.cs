@@ -1544,7 +1544,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 			else{
 				objectList[0][FIELD_BATTLE_CHALLENGED] = 0;
 				objectList[0][FIELD_LOGIN_TIME] = serverTime;
-				objectList[0][FIELD_TAKEOVER_ID] = takeoverId;
+				objectList[0][FIELD_TAKEOVER_ID] = GenerateId( 10 );
 				objectList[0].SaveAsync( ( NCMBException e2 ) => {
 					if( e2 != null ){
 						AccessEnd( RESULT.FALSE );
@@ -2590,7 +2590,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 		if( !today ){
 			dateTime = dateTime.AddDays( -1 );
 		}
-		return dateTime.ToString( "yyyy/MM" );
+		return dateTime.ToString( "yyyy/MM", System.Globalization.CultureInfo.InvariantCulture );
 	}
 	private int DayToString( DateTime dateTime ,bool today = true) {
 		if( !today ){
@@ -2602,7 +2602,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 		if( !today ){
 			dateTime = dateTime.AddDays( -1 );
 		}
-		return dateTime.ToString( "yyyy/MM/dd" );
+		return dateTime.ToString( "yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture );
 	}
 	private string[] SplitString( string text ) {
 		return text.Split( ',' );
@@ -2638,7 +2638,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork> {
 	}
 	public void ChangeId( string _id ) {
 		userId = _id;
-		takeoverId = GenerateId( 10 );
+		takeoverId = Convert.ToString( myObject[FIELD_TAKEOVER_ID] );
 		PlayerPrefs.SetString( DEFINE_USER_ID, userId );
 		PlayerPrefs.SetString( DEFINE_TAKEOVER_ID, takeoverId );
 		PlayerPrefs.SetInt( DEFINE_SIGN_UP, 1 );

@@ -1,6 +1,7 @@
 // The online jobs through NiftyNetwork's own Call* methods against the NCMB stand-in.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using NCMB;
 using UnityEngine;
 using Xunit;
@@ -148,10 +149,20 @@ namespace Tests.Online
 			Assert.Equal(2, Find(new NCMBQuery<NCMBObject>("ChallengeStage2")).Count);	// the next day was made
 
 			int[] strokes = { 12, 10, 12 };
+			// the best one is sent from a device whose dates are written 2026-12-17
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo dash = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			dash.DateTimeFormat.DateSeparator = "-";
 			foreach (int stroke in strokes) {
 				NiftyNetwork n = Device();
 				Call(cb => n.CallTime(cb));
-				Assert.Equal(RESULT.SUCCESS, Call(cb => n.CallSendChallengeRanking("P" + stroke, 1, stroke, 0, 0, cb)).result);
+				CultureInfo.CurrentCulture = stroke == 10 ? dash : culture;
+				try {
+					Assert.Equal(RESULT.SUCCESS, Call(cb => n.CallSendChallengeRanking("P" + stroke, 1, stroke, 0, 0, cb)).result);
+				}
+				finally {
+					CultureInfo.CurrentCulture = culture;
+				}
 			}
 			NiftyNetwork.ChallengeUserData[] rank = Call(cb => a.CallGetChallengeRanking(true, cb)).challengeRanking.rankArray;
 			Assert.Equal(new[] { 10, 12, 12 }, Array.ConvertAll(rank, r => r.stroke));
@@ -180,7 +191,10 @@ namespace Tests.Online
 			Assert.Equal(RESULT.SUCCESS, Call(cb => phone.CallTakeOver(takeOverId, cb)).result);
 			Assert.Equal(a.GetUserId(), phone.GetUserId());
 			Assert.Equal("Aki", phone.myData.userName);
+			string shownId = PlayerPrefs.GetString(NiftyNetwork.DEFINE_TAKEOVER_ID);
 			Assert.Equal(RESULT.NOT_FOUND, Call(cb => Device().CallTakeOver(takeOverId, cb)).result);	// used once
+			// the id the phone now shows takes the account on again
+			Assert.Equal(RESULT.SUCCESS, Call(cb => Device().CallTakeOver(shownId, cb)).result);
 		}
 
 		[Fact]
